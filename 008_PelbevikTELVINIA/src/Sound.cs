@@ -1,0 +1,9 @@
+namespace Pelbevik.TELVINIA
+{
+    public class Sound
+    {
+        public  void Play()
+        {
+        }     
+    }
+}
