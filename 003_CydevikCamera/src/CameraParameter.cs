@@ -64,6 +64,13 @@ namespace Cydevik.Camera
         manual_save,
     };
 
+    public struct RESINFO
+    {
+        public UInt32 nResolution;
+        public UInt32 nWidth;
+        public UInt32 nHeight;
+    }
+
     public class CameraParameter
     {
         public UInt32 preview_width;                  // Preview Width

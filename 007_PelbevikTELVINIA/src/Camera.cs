@@ -395,7 +395,7 @@ namespace Pelbevik.TELVINIA
 				try
 				{
 				_ef_mode= value;
-				m_CameraParam.ef_mode = SetModuleEffect(_ef_mode);
+				m_CameraParam.ef_mode = (effect_mode)SetModuleEffect(_ef_mode);
 				m_Camera.SetEffect(ref m_CameraParam);
 				}
 				catch(Exception ex) //System error
@@ -414,7 +414,7 @@ namespace Pelbevik.TELVINIA
 			{
 				try{
 				_rotation= value;
-				m_CameraParam.rotation = _rotation;
+				m_CameraParam.rotation = (rotation_degree)_rotation;
 			}
 				catch(Exception ex) //System error
 				{
@@ -434,7 +434,7 @@ namespace Pelbevik.TELVINIA
 				{
 					_wb_mode= value;
 
-					m_CameraParam.wb_mode=_wb_mode;
+					m_CameraParam.wb_mode=(white_balance_mode)_wb_mode;
 					m_Camera.SetWhiteBalance(ref m_CameraParam);
 				}
 				catch(Exception ex) //System error
@@ -455,7 +455,7 @@ namespace Pelbevik.TELVINIA
 				try
 				{
 				_fp_mode= value;
-				m_CameraParam.fp_mode=_fp_mode;
+				m_CameraParam.fp_mode=(flip_mode)_fp_mode;
 				m_Camera.SetFlip(ref m_CameraParam);
 				}
 				catch(Exception ex) //System error
@@ -475,7 +475,7 @@ namespace Pelbevik.TELVINIA
 				try
 				{
 				_fr_mode= value;
-				m_CameraParam.fr_mode = _fr_mode;
+				m_CameraParam.fr_mode = (frame_rate_mode)_fr_mode;
 				m_Camera.SetNightMode(ref m_CameraParam);
 				}
 				catch(Exception ex) //System error
@@ -1136,6 +1136,7 @@ namespace Pelbevik.TELVINIA
 
 					strFullFileName=strPath+strFileName+".jpg";
 					CaptureFileName=strFullFileName;
+					m_CameraParam.capture_file_name=new StringBuilder(strFullFileName);
 				} 
 
 				if(m_Camera.Capture(ref m_CameraParam) != 0)

@@ -8,6 +8,8 @@ using Cydevik.CardReader;
 
 namespace Pelbevik.TELVINIA
 {
+    public delegate void CardReaderEventHandler(object sender, CardReadEventArgs e);
+
     public class CardReader : System.ComponentModel.Component
     {
         // 컴포넌트 디자이너 변수입니다.

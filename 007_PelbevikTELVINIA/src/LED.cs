@@ -184,6 +184,11 @@ namespace Pelbevik.TELVINIA
 		} 
 		private LEDSETTINGINFO LedSetting;
 
+		private struct NLED_COUNT_INFO
+		{
+			public uint cLeds;                 // number of LEDs; the vibrator is the last one
+		}
+
 		[System.Runtime.InteropServices.DllImport("CoreDll.DLL", EntryPoint = "NLedGetDeviceInfo", SetLastError = true)]
         private extern static int NLedGetDeviceInfo(uint nInfoID, ref NLED_COUNT_INFO ledset);
 

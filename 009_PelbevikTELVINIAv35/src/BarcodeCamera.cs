@@ -839,7 +839,7 @@ namespace Pelbevik.TELVINIA.v35
         ///     4   MODE_BLINKING
         ///     5   MODE_SOFT
         /// </summary>
-        [EditorBrowsable(EditorBrowsableState.Never), DefaultValue(eTriggerMode.MODE_CONTINUE)]
+        [EditorBrowsable(EditorBrowsableState.Never), DefaultValue(eTriggerMode.MODE_CONTINUOUS)]
         public eTriggerMode DecodeMode
         {
             get { return _decodemode; }
@@ -1146,4 +1146,24 @@ namespace Pelbevik.TELVINIA.v35
 
         }//end of InitializeComponent
     }//end of BarcodeCamera class
+
+    /// <summary>
+    /// Imager rectangle in pixels.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct RECT
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+    }
+
+    /// <summary>
+    /// Imager exposure settings.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class ExposureSettings
+    {
+    }
 }//end of namespace

@@ -657,7 +657,7 @@ namespace Pelbevik.TELVINIA.v35
                 try
                 {
                     _ef_mode = value;
-                    m_CameraParam.ef_mode = SetModuleEffect(_ef_mode);
+                    m_CameraParam.ef_mode = (effect_mode)SetModuleEffect(_ef_mode);
                     m_Camera.SetEffect(ref m_CameraParam);
                 }
                 catch (Exception)
@@ -675,7 +675,7 @@ namespace Pelbevik.TELVINIA.v35
                 try
                 {
                     _wb_mode = value;
-                    m_CameraParam.wb_mode = _wb_mode;
+                    m_CameraParam.wb_mode = (white_balance_mode)_wb_mode;
                     m_Camera.SetWhiteBalance(ref m_CameraParam);
                 }
                 catch (Exception)
@@ -693,7 +693,7 @@ namespace Pelbevik.TELVINIA.v35
                 try
                 {
                     _fp_mode = value;
-                    m_CameraParam.fp_mode = _fp_mode;
+                    m_CameraParam.fp_mode = (flip_mode)_fp_mode;
                     m_Camera.SetFlip(ref m_CameraParam);
                 }
                 catch (Exception)
@@ -711,7 +711,7 @@ namespace Pelbevik.TELVINIA.v35
                 try
                 {
                     _fr_mode = value;
-                    m_CameraParam.fr_mode = _fr_mode;
+                    m_CameraParam.fr_mode = (frame_rate_mode)_fr_mode;
                     m_Camera.SetNightMode(ref m_CameraParam);
                 }
                 catch (Exception)
@@ -731,7 +731,7 @@ namespace Pelbevik.TELVINIA.v35
                 try
                 {
                     _rotation = value;
-                    m_CameraParam.rotation = _rotation;
+                    m_CameraParam.rotation = (rotation_degree)_rotation;
                 }
                 catch (Exception)
                 { }
@@ -1264,8 +1264,9 @@ namespace Pelbevik.TELVINIA.v35
 
                     strSaveAsFile = CaptureFilePath + strSaveAsFileName + ".jpg";
                     // The full timestamped path replaces CaptureFileName, so CaptureFileName holds
-                    // a complete path after a capture in this mode.
+                    // a complete path after a capture in this mode, and the device saves to it.
                     CaptureFileName = strSaveAsFile;                    
+                    m_CameraParam.capture_file_name = new StringBuilder(strSaveAsFile);
                 }
 
                 m_Camera.Capture(ref m_CameraParam);                
@@ -1339,6 +1340,8 @@ namespace Pelbevik.TELVINIA.v35
             this.BackColor = SystemColors.ControlDark;
             this.Name = "Camera";
             this.Size = new Size(200, 150);
+            this.Paint += new PaintEventHandler(this.Camera_Paint);
+            this.Resize += new EventHandler(this.Camera_Resize);
             this.ResumeLayout(false);
         }
     }

@@ -13,6 +13,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using MediaSubTypes = Pelbevik.DSCamera.Camera.MediaSubTypes;
 
 namespace Pelbevik.TELVINIA.v35
 {
@@ -88,6 +89,9 @@ namespace Pelbevik.TELVINIA.v35
             this.BackColor = System.Drawing.SystemColors.ControlDark;
             this.Name = "DSCamera";
             this.Size = new System.Drawing.Size(200, 150);
+            this.Click += new System.EventHandler(this.DSCamera_Click);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.DSCamera_Paint);
+            this.Resize += new System.EventHandler(this.DSCamera_Resize);
             this.ResumeLayout(false);
 
         }
@@ -177,7 +181,10 @@ namespace Pelbevik.TELVINIA.v35
             // native side.
             int ret = BBDSCameraOpen2(this.Handle, 0, 0, this.Width, this.Height, MediaSubType);
             if (ret == 0)
+            {
+                InitializeDSCamera();
                 return true;
+            }
             else
                 return false;
         }

@@ -3,6 +3,8 @@ using System;
 #region EventArgs
 namespace Pelbevik.TELVINIA.v35
 {
+    public delegate void BacodeScanEventHandler(object sender, ScanEventArgs e);
+
     public class ScanEventArgs : EventArgs
     {
         protected string _ScanData = "";
