@@ -27,6 +27,7 @@ namespace SdkTests
         {
             string temp = Path.Combine(Dir, name + ".tmp");
             File.WriteAllText(temp, content);
+            File.Delete(Path.Combine(Dir, name));
             File.Move(temp, Path.Combine(Dir, name));
         }
 

@@ -131,16 +131,16 @@ uint32_t BBCameraGetAppPreviewBufferCS(uint8_t *buffer)
 /* ---- DirectShow camera: 0 is success, and every call before open fails. ---- */
 
 static struct {
-    int open, left, top, right, bottom, subtype, resolution, flash, brightness, whitebalance, focus;
+    int open, opens, left, top, right, bottom, subtype, resolution, flash, brightness, whitebalance, focus;
     const char *preview;
 } ds = { .preview = "stopped" };
 
 static int ds_save(void)
 {
     stub_write("dscamera.state",
-               "open=%d\nrect=%d,%d,%d,%d\nsubtype=%d\npreview=%s\nresolution=%d\nflash=%d\n"
+               "open=%d\nopens=%d\nrect=%d,%d,%d,%d\nsubtype=%d\npreview=%s\nresolution=%d\nflash=%d\n"
                "brightness=%d\nwhitebalance=%d\nautofocus=%d\n",
-               ds.open, ds.left, ds.top, ds.right, ds.bottom, ds.subtype, ds.preview, ds.resolution,
+               ds.open, ds.opens, ds.left, ds.top, ds.right, ds.bottom, ds.subtype, ds.preview, ds.resolution,
                ds.flash, ds.brightness, ds.whitebalance, ds.focus);
     return 0;
 }
@@ -148,6 +148,7 @@ static int ds_save(void)
 int BBDSCameraOpen2(void *owner, int left, int top, int right, int bottom, int subtype)
 {
     ds.open = 1;
+    ds.opens++;
     ds.left = left; ds.top = top; ds.right = right; ds.bottom = bottom; ds.subtype = subtype;
     return ds_save();
 }
