@@ -106,22 +106,23 @@ BARCODE_SET(BBBarcodeSetPushingTriggerMode, uint8_t, pushing)
 BARCODE_SET(BBBarcodeSetTrigger, int, trigger)
 BARCODE_SET(BBBarcodeSetVirtualWedge, int, wedge)
 
-uint32_t BBBarcodeSetPrefix(int handle, const char *prefix)
+static uint32_t set_text(int handle, char *field, size_t size, const char *value)
 {
     if (!VALID(handle))
         return SC_ERR_NORMAL;
-    snprintf(bc.prefix, sizeof bc.prefix, "%s", prefix ? prefix : "");
+    snprintf(field, size, "%s", value ? value : "");
     barcode_save();
     return SC_SUCCESS;
 }
 
+uint32_t BBBarcodeSetPrefix(int handle, const char *prefix)
+{
+    return set_text(handle, bc.prefix, sizeof bc.prefix, prefix);
+}
+
 uint32_t BBBarcodeSetSuffix(int handle, const char *suffix)
 {
-    if (!VALID(handle))
-        return SC_ERR_NORMAL;
-    snprintf(bc.suffix, sizeof bc.suffix, "%s", suffix ? suffix : "");
-    barcode_save();
-    return SC_SUCCESS;
+    return set_text(handle, bc.suffix, sizeof bc.suffix, suffix);
 }
 
 int BBBarcodeGetTriggerState(int handle)
