@@ -20,6 +20,8 @@ namespace SdkTests
         {
             foreach (string file in Directory.GetFiles(Dir))
                 File.Delete(file);
+            foreach (string folder in Directory.GetDirectories(Dir))
+                Directory.Delete(folder, true);
         }
 
         // What the device senses appears at once, never half written.

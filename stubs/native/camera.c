@@ -29,11 +29,11 @@ static void camera_save(void)
 #define CHECK(handle) \
     if ((handle) == 0 || (handle) != cam.handle) return CAMERA_ERR_INVALID_HANDLE
 
+/* Each open gives a new handle; an earlier one is no longer valid. */
 uint32_t BBCameraOpenCS(void *client)
 {
-    if (cam.handle)
-        return 0;
-    cam.handle = 1;
+    static uint32_t last;
+    cam.handle = ++last;
     camera_save();
     return cam.handle;
 }
