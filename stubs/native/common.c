@@ -41,6 +41,21 @@ int stub_get(const char *key, char *buf, size_t size)
     return 0;
 }
 
+int stub_find_line(const char *file, const char *name, char *line_out, size_t size)
+{
+    char text[8192], *save = NULL;
+    size_t len = strlen(name);
+    if (stub_read(file, text, sizeof text) < 0)
+        return 0;
+    for (char *line = strtok_r(text, "\r\n", &save); line; line = strtok_r(NULL, "\r\n", &save))
+        if (strncmp(line, name, len) == 0 && (line[len] == 0 || line[len] == '|')) {
+            if (line_out)
+                snprintf(line_out, size, "%s", line);
+            return 1;
+        }
+    return 0;
+}
+
 long stub_get_long(const char *key, long def)
 {
     char value[64];

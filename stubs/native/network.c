@@ -42,21 +42,6 @@ static void connmgr_save(void)
     stub_write("connmgr.state", "%s", n ? text : "");
 }
 
-static int line_listed(const char *file, const char *name, char *line_out, size_t size)
-{
-    char text[8192], *save = NULL;
-    size_t len = strlen(name);
-    if (stub_read(file, text, sizeof text) < 0)
-        return 0;
-    for (char *line = strtok_r(text, "\r\n", &save); line; line = strtok_r(NULL, "\r\n", &save))
-        if (strncmp(line, name, len) == 0 && (line[len] == 0 || line[len] == '|')) {
-            if (line_out)
-                snprintf(line_out, size, "%s", line);
-            return 1;
-        }
-    return 0;
-}
-
 /* Each host gets its own destination GUID: the index of the host, in d1. */
 int ConnMgrMapURL(const char *url, GUID *guid, void *index)
 {
@@ -82,7 +67,7 @@ int ConnMgrMapURL(const char *url, GUID *guid, void *index)
 int ConnMgrEstablishConnectionSync(CONNMGR_CONNECTIONINFO *info, void **connection, uint32_t timeout, uint32_t *status)
 {
     uint32_t i = info->guidDestNet.d1 - 0x5EB00000u;
-    if (i >= MAX_CONNECTIONS || !hosts[i][0] || !line_listed("networks", hosts[i], NULL, 0)) {
+    if (i >= MAX_CONNECTIONS || !hosts[i][0] || !stub_find_line("networks", hosts[i], NULL, 0)) {
         *status = CONNMGR_STATUS_NOPATHTODESTINATION;
         return E_FAIL;
     }
@@ -154,7 +139,7 @@ uint32_t RasDial(void *extensions, const char *phonebook, RASDIALPARAMS *params,
 {
     char line[512];
     int i;
-    if (!params || !connection || !line_listed("phonebook", params->szEntryName, line, sizeof line))
+    if (!params || !connection || !stub_find_line("phonebook", params->szEntryName, line, sizeof line))
         return ERROR_CANNOT_FIND_PHONEBOOK_ENTRY;
     for (i = 0; i < MAX_CONNECTIONS && dials[i].active; i++)
         ;

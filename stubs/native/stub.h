@@ -23,6 +23,8 @@ int stub_read(const char *name, char *buf, size_t size);
 /* Value of key in the device file; 0 when missing. */
 int stub_get(const char *key, char *buf, size_t size);
 long stub_get_long(const char *key, long def);
+/* The line of a file whose first '|'-separated field is name, into line_out (may be NULL); 0 when none. */
+int stub_find_line(const char *file, const char *name, char *line_out, size_t size);
 /* Rewrites or appends to a file in DEVICE_STUB_DIR. */
 void stub_write(const char *name, const char *fmt, ...);
 void stub_append(const char *name, const char *fmt, ...);

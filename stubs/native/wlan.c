@@ -118,17 +118,13 @@ void BBGetAvailableNetworksListEx2(char *out)
 /* Joins ssid when it is in range; what was sent is written to wlan.state. */
 static void join(const char *ssid, const char *sent)
 {
-    char text[2048], *save = NULL;
+    char line[512];
     joined_ssid[0] = joined_bssid[0] = 0;
-    if (radio && ssid && stub_read("aps", text, sizeof text) >= 0)
-        for (char *line = strtok_r(text, "\r\n", &save); line; line = strtok_r(NULL, "\r\n", &save)) {
-            size_t len = strcspn(line, "|");
-            if (line[len] && strlen(ssid) == len && strncmp(line, ssid, len) == 0) {
-                snprintf(joined_ssid, sizeof joined_ssid, "%s", ssid);
-                snprintf(joined_bssid, sizeof joined_bssid, "%.*s", (int)strcspn(line + len + 1, "|"), line + len + 1);
-                break;
-            }
-        }
+    if (radio && ssid && stub_find_line("aps", ssid, line, sizeof line)) {
+        const char *mac = line[strlen(ssid)] ? line + strlen(ssid) + 1 : "";
+        snprintf(joined_ssid, sizeof joined_ssid, "%s", ssid);
+        snprintf(joined_bssid, sizeof joined_bssid, "%.*s", (int)strcspn(mac, "|"), mac);
+    }
     wlan_save(sent);
 }
 
