@@ -30,5 +30,12 @@ namespace SdkTests
             Assert.Equal(components.Length - 1, compatible.Length);
             Assert.All(compatible, t => Assert.NotEmpty(TypeDescriptor.GetAttributes(t).OfType<DescriptionAttribute>().Single().Description));
         }
+
+        [Fact]
+        public void EachNameOfTheSharedBrightnessTypeComesBackFromItsValue()
+        {
+            Type brightness = Components("Pelbevik.TELVINIA.Design.dll")[0].Assembly.GetType("Pelbevik.TELVINIA.Brightness");
+            Assert.All(Enum.GetNames(brightness), name => Assert.Equal(name, Enum.Parse(brightness, name).ToString()));
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using Pelbevik.TELVINIA.v35;
@@ -81,6 +82,39 @@ namespace SdkTests
                 printer.Close();
             }
             Assert.Equal(Printer.ERROR_NOT_OPENED, printer.FeedUntilMark());
+        }
+
+        // The test host survives an exception in a finalizer, an application ends on it: so an
+        // application prints a Bitmap, takes a collection and prints on.
+        [Fact]
+        public void AnApplicationPrintsOnAfterACollectionThatFollowsPrintBitmap()
+        {
+            string parts = Path.GetDirectoryName(typeof(Printer).Assembly.Location);
+            string source = Path.Combine(Device.Dir, "PrintBitmap.cs"), program = Path.Combine(Device.Dir, "PrintBitmap.exe");
+            File.WriteAllText(source, @"using System; using System.Drawing; using Pelbevik.TELVINIA.v35;
+                class PrintBitmap { static void Main() {
+                    Printer printer = new Printer();
+                    printer.Open(0);
+                    printer.PrintBitmap(new Bitmap(64, 32), Printer.Options.DEFAULT);
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    printer.PrintTextLine(""after"", Printer.Options.DEFAULT);
+                } }");
+            Assert.Equal(0, Run("mcs", "-lib:\"" + parts + "\" -r:System.Drawing.dll -r:Pelbevik.TELVINIA.v35.dll -out:\"" + program + "\" \"" + source + "\"", parts));
+            Directory.CreateDirectory(@"\Temp");
+            Assert.Equal(0, Run("mono", "\"" + program + "\"", parts));
+            Assert.EndsWith("\"after\\n\"", Paper()[1]);
+        }
+
+        static int Run(string command, string arguments, string parts)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(command, arguments) { UseShellExecute = false };
+            start.EnvironmentVariables["MONO_PATH"] = parts;
+            using (Process process = Process.Start(start))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
         }
     }
 }

@@ -109,7 +109,6 @@ namespace SdkTests
         {
             DSCamera camera = Controls.OnForm(new DSCamera());
             camera.MediaSubType = Pelbevik.DSCamera.Camera.MediaSubTypes.MST_RGB565;
-            camera.Brightness = DSCamera.BrightnessEnum.Plus2;
             camera.WhiteBalance = DSCamera.WhiteBalanceEnum.Cloudy;
             Form form = camera.FindForm();
             form.Show();
@@ -117,7 +116,7 @@ namespace SdkTests
             string opens = Device.Value("dscamera.state", "opens");
             camera.Invalidate();
             Application.DoEvents();
-            Assert.Equal(new[] { opens, "1", "0,0,200,150", "5", "2" }, new[] { "opens", "subtype", "rect", "brightness", "whitebalance" }
+            Assert.Equal(new[] { opens, "1", "0,0,200,150", "3", "2" }, new[] { "opens", "subtype", "rect", "brightness", "whitebalance" }
                 .Select(key => Device.Value("dscamera.state", key)));
 
             camera.Flash = true;

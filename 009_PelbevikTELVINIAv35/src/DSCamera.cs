@@ -320,7 +320,7 @@ namespace Pelbevik.TELVINIA.v35
         /// enums; out-of-range values pass through unchecked.
         /// </summary>
         int wb;
-        int bright;
+        int bright = 3;
 
         [
        DefaultValue(0),       

@@ -297,7 +297,8 @@ namespace Pelbevik.TELVINIA.v35
         {
             try
             {
-                IntPtr hdcScreen = Graphics.FromImage(bitmap).GetHdc();
+                Graphics graphics = Graphics.FromImage(bitmap);
+                IntPtr hdcScreen = graphics.GetHdc();
                 IntPtr hDC = CreateCompatibleDC(hdcScreen);
 
                 BITMAPINFOHEADER info = new BITMAPINFOHEADER();
@@ -366,6 +367,8 @@ namespace Pelbevik.TELVINIA.v35
                 DeleteObject(SelectObject(hDC, hOld));
                 DeleteDC(hDC);
                 ReleaseDC(hdcScreen);
+                graphics.ReleaseHdc(hdcScreen);
+                graphics.Dispose();
 
                 return true;
             }

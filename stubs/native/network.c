@@ -2,10 +2,12 @@
  * Device stand-in: the connection manager (cellcore.dll ConnMgr*) and the dialer (coredll Ras*).
  * Hosts that can be reached are the lines of DEVICE_STUB_DIR/networks; phonebook entries and their
  * devices are the lines of DEVICE_STUB_DIR/phonebook, "entry|device type|device name". Status
- * changes go to the caller's window as messages, as on the device.
+ * changes go to the caller's window as messages, as on the device. The calls are serialised, as
+ * on the device, but no lock is held while a message is sent: its handler may call back in.
  */
 #include "stub.h"
 
+#include <pthread.h>
 #include <stdio.h>
 #include <string.h>
 
@@ -16,6 +18,8 @@
 #define CONNMGR_STATUS_NOPATHTODESTINATION 0x24
 
 #define MAX_CONNECTIONS 16
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
 /* ---- Connection manager ---- */
 
@@ -54,11 +58,14 @@ int ConnMgrMapURL(const char *url, GUID *guid, void *index)
     if (!host[0])
         return E_INVALIDARG;
     int i;
+    pthread_mutex_lock(&lock);
     for (i = 0; i < MAX_CONNECTIONS && hosts[i][0] && strcmp(hosts[i], host) != 0; i++)
         ;
+    if (i < MAX_CONNECTIONS)
+        snprintf(hosts[i], sizeof hosts[i], "%s", host);
+    pthread_mutex_unlock(&lock);
     if (i == MAX_CONNECTIONS)
         return E_FAIL;
-    snprintf(hosts[i], sizeof hosts[i], "%s", host);
     memset(guid, 0, sizeof *guid);
     guid->d1 = 0x5EB00000u + i;
     return S_OK;
@@ -67,7 +74,9 @@ int ConnMgrMapURL(const char *url, GUID *guid, void *index)
 int ConnMgrEstablishConnectionSync(CONNMGR_CONNECTIONINFO *info, void **connection, uint32_t timeout, uint32_t *status)
 {
     uint32_t i = info->guidDestNet.d1 - 0x5EB00000u;
+    pthread_mutex_lock(&lock);
     if (i >= MAX_CONNECTIONS || !hosts[i][0] || !stub_find_line("networks", hosts[i], NULL, 0)) {
+        pthread_mutex_unlock(&lock);
         *status = CONNMGR_STATUS_NOPATHTODESTINATION;
         return E_FAIL;
     }
@@ -75,6 +84,7 @@ int ConnMgrEstablishConnectionSync(CONNMGR_CONNECTIONINFO *info, void **connecti
     *connection = (void *)(intptr_t)(i + 1);
     *status = CONNMGR_STATUS_CONNECTED;
     connmgr_save();
+    pthread_mutex_unlock(&lock);
     stub_send_message(info->hWnd, (int)info->uMsg, CONNMGR_STATUS_CONNECTED, 0);
     return S_OK;
 }
@@ -87,7 +97,10 @@ static int connection_index(void *connection)
 
 int ConnMgrConnectionStatus(void *connection, uint32_t *status)
 {
-    if (connection_index(connection) < 0)
+    pthread_mutex_lock(&lock);
+    int i = connection_index(connection);
+    pthread_mutex_unlock(&lock);
+    if (i < 0)
         return E_INVALIDARG;
     *status = CONNMGR_STATUS_CONNECTED;
     return S_OK;
@@ -95,11 +108,15 @@ int ConnMgrConnectionStatus(void *connection, uint32_t *status)
 
 int ConnMgrReleaseConnection(void *connection, int cache)
 {
+    pthread_mutex_lock(&lock);
     int i = connection_index(connection);
-    if (i < 0)
+    if (i < 0) {
+        pthread_mutex_unlock(&lock);
         return E_INVALIDARG;
+    }
     connected[i] = 0;
     connmgr_save();
+    pthread_mutex_unlock(&lock);
     return S_OK;
 }
 
@@ -141,10 +158,13 @@ uint32_t RasDial(void *extensions, const char *phonebook, RASDIALPARAMS *params,
     int i;
     if (!params || !connection || !stub_find_line("phonebook", params->szEntryName, line, sizeof line))
         return ERROR_CANNOT_FIND_PHONEBOOK_ENTRY;
+    pthread_mutex_lock(&lock);
     for (i = 0; i < MAX_CONNECTIONS && dials[i].active; i++)
         ;
-    if (i == MAX_CONNECTIONS)
+    if (i == MAX_CONNECTIONS) {
+        pthread_mutex_unlock(&lock);
         return ERROR_INVALID_HANDLE;
+    }
     char *type = strchr(line, '|'), *device = type ? strchr(type + 1, '|') : NULL;
     dials[i].active = 1;
     snprintf(dials[i].entry, sizeof dials[i].entry, "%s", params->szEntryName);
@@ -153,6 +173,7 @@ uint32_t RasDial(void *extensions, const char *phonebook, RASDIALPARAMS *params,
     snprintf(dials[i].user, sizeof dials[i].user, "%s", params->szUserName);
     *connection = (void *)(intptr_t)(0x7A00 + i);
     ras_save();
+    pthread_mutex_unlock(&lock);
     if (notifier_type == NOTIFIER_HWND)
         for (size_t k = 0; k < sizeof dial_states / sizeof dial_states[0]; k++)
             stub_send_message(notifier, WM_RASDIALEVENT, dial_states[k], 0);
@@ -167,23 +188,31 @@ static int dial_index(void *connection)
 
 uint32_t RasHangUp(void *connection)
 {
+    pthread_mutex_lock(&lock);
     int i = dial_index(connection);
-    if (i < 0)
+    if (i < 0) {
+        pthread_mutex_unlock(&lock);
         return ERROR_INVALID_HANDLE;
+    }
     dials[i].active = 0;
     ras_save();
+    pthread_mutex_unlock(&lock);
     return 0;
 }
 
 uint32_t RasGetConnectStatus(void *connection, RASCONNSTATUS *status)
 {
+    pthread_mutex_lock(&lock);
     int i = dial_index(connection);
-    if (i < 0)
+    if (i < 0) {
+        pthread_mutex_unlock(&lock);
         return ERROR_INVALID_HANDLE;
+    }
     status->rasconnstate = 0x2000;
     status->dwError = 0;
     snprintf(status->szDeviceType, sizeof status->szDeviceType, "%s", dials[i].type);
     snprintf(status->szDeviceName, sizeof status->szDeviceName, "%s", dials[i].device);
+    pthread_mutex_unlock(&lock);
     return 0;
 }
 
@@ -193,12 +222,14 @@ uint32_t RasEnumConnections(RASCONN *buffer, int32_t *size, int32_t *count)
     int n = 0;
     if (!buffer || buffer[0].dwSize != (int32_t)sizeof(RASCONN))
         return ERROR_INVALID_SIZE;
+    pthread_mutex_lock(&lock);
     for (int i = 0; i < MAX_CONNECTIONS; i++)
         n += dials[i].active;
     int32_t needed = n * (int32_t)sizeof(RASCONN);
     *count = 0;
     if (*size < needed) {
         *size = needed;
+        pthread_mutex_unlock(&lock);
         return ERROR_BUFFER_TOO_SMALL;
     }
     for (int i = 0; i < MAX_CONNECTIONS; i++)
@@ -209,6 +240,7 @@ uint32_t RasEnumConnections(RASCONN *buffer, int32_t *size, int32_t *count)
             snprintf(c->szEntryName, sizeof c->szEntryName, "%s", dials[i].entry);
         }
     *size = needed;
+    pthread_mutex_unlock(&lock);
     return 0;
 }
 
