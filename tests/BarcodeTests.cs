@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Pelbevik.TELVINIA.v35;
 using Xunit;
 
@@ -63,16 +64,28 @@ namespace SdkTests
             }
             Assert.False(scanner.isOpen);
             Assert.True(ScansNothing("21 4006381333931"));
+
+            // In a container: the imager preview starts, and disposing the form closes the scanner.
+            Panel panel = Controls.OnForm(new Panel());
+            scanner = new BarcodeCamera();
+            panel.Controls.Add(scanner);
+            Assert.True(scanner.Open(true));
+            Assert.Equal(0, scanner.PreviewStart());
+            panel.FindForm().Dispose();
+            Assert.Equal("0", Device.Value("barcode.state", "open"));
         }
 
         [Fact]
         public void SettingsVersionsWedgeAndImagerReachTheDevice()
         {
-            Device.Put("device", "barcode_api=1.2.3\nbarcode_decoder=D4.5\n");
+            Device.Put("device", "barcode_api=1.2.3\nbarcode_decoder=Decoder 4.5.2 build 1130\n");
             BarcodeCamera scanner = OpenScanner();
             try
             {
+                int saves = int.Parse(Device.Value("barcode.state", "saves"));
                 scanner.DecodeMode = eTriggerMode.MODE_MULTIPLE;
+                scanner.ScanEnable = true;
+                Assert.Equal(saves + 2, int.Parse(Device.Value("barcode.state", "saves")));
                 scanner.TimeoutBetweenSymbol = 500;
                 scanner.DecodeOnTime = 30;
                 scanner.PushingTriggerMode = false;
@@ -82,7 +95,7 @@ namespace SdkTests
                     Device.Value("barcode.state", "decode_mode"), Device.Value("barcode.state", "timeout"),
                     Device.Value("barcode.state", "decode_on_time"), Device.Value("barcode.state", "pushing_trigger") });
                 Assert.Equal("1.2.3", scanner.APIVersion);
-                Assert.Equal("D4.5", scanner.DecoderVersion);
+                Assert.Equal("Decoder 4.5.2 build 1130", scanner.DecoderVersion);
                 Assert.Equal("0.0", scanner.DriverVersion);
 
                 Assert.False(scanner.GetVirtualWedgeState());
@@ -105,6 +118,12 @@ namespace SdkTests
             {
                 scanner.Close();
             }
+            // Closed: the wedge state is read by opening the scanner, and each call closes it again.
+            Assert.True(scanner.GetVirtualWedgeState());
+            Assert.False(scanner.isOpen);
+            Assert.True(scanner.SetVirtualWedgeState(false));
+            Assert.False(scanner.isOpen);
+            Assert.False(scanner.GetVirtualWedgeState());
         }
 
         [Fact]

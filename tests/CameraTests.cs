@@ -119,6 +119,15 @@ namespace SdkTests
             Controls.Call(camera, "Close");
             Assert.Equal("0", State("open"));
             camera.FindForm().Dispose();
+
+            // A camera inside a container on the form opens as well.
+            Panel panel = Controls.OnForm(new Panel());
+            camera = (Control)Activator.CreateInstance(type);
+            panel.Controls.Add(camera);
+            Controls.Call(camera, "Open");
+            Assert.Equal("1", State("open"));
+            Controls.Call(camera, "Close");
+            panel.FindForm().Dispose();
         }
 
         [Theory]
@@ -153,12 +162,12 @@ namespace SdkTests
         [InlineData(typeof(Pelbevik.TELVINIA.v35.Camera))]
         public void ModuleRulesForZoomResolutionBrightnessAndEffects(Type type)
         {
-            // Default module: each zoom request moves one step, and a large resolution stops zooming.
+            // Default module: zoom moves a step at a time, also across levels, and a large resolution stops it.
             Control camera = Controls.OnForm((Control)Activator.CreateInstance(type));
             Controls.Call(camera, "Open");
-            string[] zooms = new[] { "Level2", "Level1", "Level2", "Level3", "Level4" }
+            string[] zooms = new[] { "Level2", "Level1", "Level2", "Level3", "Level4", "Level1", "Level4" }
                 .Select(level => { Controls.Set(camera, "PreviewZoom", level); return State("zoom"); }).ToArray();
-            Assert.Equal(new[] { "25", "0", "25", "50", "100" }, zooms);
+            Assert.Equal(new[] { "25", "0", "25", "50", "100", "0", "100" }, zooms);
             Controls.Set(camera, "Brightness", "Level3");
             Assert.Equal("128", State("brightness"));
             Controls.Set(camera, "Effect", "Sephia");
@@ -181,6 +190,8 @@ namespace SdkTests
             Assert.Equal("100", State("zoom"));
             Controls.Set(camera, "Effect", "Sephia");
             Assert.Equal("6", State("effect"));
+            Controls.Set(camera, "Brightness", "Level2");
+            Assert.Equal("150", State("brightness"));
             Controls.Set(camera, "Resolution", "R_800");
             Controls.Call(camera, "PreviewCapture");
             Assert.Equal("960x1280", State("capture"));

@@ -23,6 +23,9 @@ namespace SdkTests
             Assert.Matches(@"^first\n\[\d{4}-\d\d-\d\d\] dated\n\[\d\d:\d\d:\d\d\] timed\n" +
                            @"\[\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\] both\[\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\]  and more$",
                            File.ReadAllText(file));
+            FileLog.WriteLogLine(file, "new", FileLog.DateFilter.Nothing, true);
+            FileLog.WriteLogLine("kept");
+            Assert.Equal("new\nkept\n", File.ReadAllText(file));
         }
 
         [Fact]
@@ -36,7 +39,8 @@ namespace SdkTests
             RetailMsg.WriteLine("d", "CAT");
             RetailMsg.WriteLineIf(true, 7);
             RetailMsg.WriteLineIf(false, "hidden", "CAT");
-            Assert.Equal("aCAT: 1CAT: bc\r\nCAT: d\r\n7\r\n", Device.Get("debug.log"));
+            RetailMsg.WriteLine("50% off", "CAT");
+            Assert.Equal("aCAT: 1CAT: bc\r\nCAT: d\r\n7\r\nCAT: 50% off\r\n", Device.Get("debug.log"));
         }
 
         [Fact]

@@ -97,15 +97,15 @@ namespace SdkTests
         }
 
         [Fact]
-        public void RasEntryMissingFromThePhonebookDialsNothing()
+        public void RasEntryMissingFromThePhonebookDialsNothingAndReportsDisconnected()
         {
             List<Ras.RAS_STATUS> events = new List<Ras.RAS_STATUS>();
             using (Ras ras = new Ras("unknown"))
             {
                 ras.OnStatusChanged += (sender, e) => { lock (events) events.Add(e.Status); };
                 ras.Connect();
-                System.Threading.Thread.Sleep(300);
-                Assert.Empty(events);
+                Assert.True(Device.WaitFor(() => events.Count > 0));
+                Assert.Equal(Ras.RAS_STATUS.Disconnected, events.Single());
                 Assert.Equal(Ras.RAS_STATUS.Disconnected, ras.Status);
                 Assert.Null(ras.Connections);
             }

@@ -41,6 +41,11 @@ namespace SdkTests
             Assert.Equal("", wlan.IPAddress);
             wlan.Connect("Elsewhere", WLan_Auth.OPEN, WLan_Encrypt.DISABLED, "");
             Assert.Equal("", wlan.SSID);
+
+            Device.Put("device", "wlan_card=WirelessLAN1\n");
+            Device.Put("aps", "Warehouse North Gate 2|00:0A:0B:0C:0D:03|-50|1|open|disabled|0\n");
+            wlan.Connect("Warehouse North Gate 2", WLan_Auth.OPEN, WLan_Encrypt.DISABLED, "");
+            Assert.Equal(new[] { "WirelessLAN1", "Warehouse North Gate 2" }, new[] { wlan.CardName, wlan.SSID });
             Assert.True(wlan.Close());
             Assert.Equal(WLan.Status.Off, wlan.WLanStatus);
         }

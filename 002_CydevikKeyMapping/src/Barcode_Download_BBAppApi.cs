@@ -184,6 +184,9 @@ namespace Cydevik.KeyMapping
         [DllImport("coredll.dll", EntryPoint = "EventModify", SetLastError = true)]
         public static extern bool EventModify(IntPtr hEvent, [In, MarshalAs(UnmanagedType.U4)] int dEvent);
 
+        [DllImport("coredll.dll", EntryPoint = "CloseHandle", SetLastError = true)]
+        static extern bool CloseHandle(IntPtr hObject);
+
         #endregion
 
         private const int SET = 3;
@@ -236,6 +239,7 @@ namespace Cydevik.KeyMapping
             // Signal the key map reload event
             IntPtr hEvent = CreateEvent(IntPtr.Zero, false, false, LOADKEYMAP_EVENT);
             EventModify(hEvent, SET);
+            CloseHandle(hEvent);
 
             return ret;
         }

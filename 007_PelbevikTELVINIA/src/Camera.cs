@@ -118,7 +118,7 @@ namespace Pelbevik.TELVINIA
 		{
 			Level0 = 200,
 			Level1 = 175,
-			Level2 = 240,
+			Level2 = 150,
 			Level3 = 125,
 			Level4 = 100,
 			Level5 = 75,
@@ -212,9 +212,13 @@ namespace Pelbevik.TELVINIA
 			{
 				try
 				{
-				_PreviewZoom_curr = value;
-				SetModuleZoom(_PreviewZoom, _PreviewZoom_curr);
+				do
+				{
+				_PreviewZoom_curr = (value > _PreviewZoom) ? _PreviewZoom + 1 : (value < _PreviewZoom) ? _PreviewZoom - 1 : value;
+				if(SetModuleZoom(_PreviewZoom, _PreviewZoom_curr) != 0)
+					break;
 				_PreviewZoom = _PreviewZoom_curr;
+				} while(_PreviewZoom != value);
 				}
 				catch(Exception ex) //System error
 				{
@@ -367,7 +371,7 @@ namespace Pelbevik.TELVINIA
 
 		enumResolution _resolution = enumResolution.R_640;
 		[System.ComponentModel.EditorBrowsable]
-		[System.ComponentModel.DefaultValue(enumRotation.D_Default)]
+		[System.ComponentModel.DefaultValue(enumResolution.R_640)]
 		public enumResolution Resolution
 		{
 			get{ return _resolution;}
@@ -641,11 +645,11 @@ namespace Pelbevik.TELVINIA
 
 			if(m_nCameraModuleType != CAMERA_MODULE_BM500 && m_ResInfo.nResolution > (uint)enumResolution.R_800)
 			{
-				return 0;
+				return 1;
 			}
 			else if(m_nCameraModuleType == CAMERA_MODULE_BM350 && m_ResInfo.nResolution == (uint)enumResolution.R_800 && nCurrZoom == enumZoomLevel.Level3)
 			{
-				return 0;
+				return 1;
 			}
 
 
@@ -664,7 +668,7 @@ namespace Pelbevik.TELVINIA
 						{
 							if(m_ResInfo.nResolution == (uint)enumResolution.R_640)
 							{
-								return 0;
+								return 1;
 							}
 
 							m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level4;
@@ -682,7 +686,7 @@ namespace Pelbevik.TELVINIA
 						{
 							if(m_ResInfo.nResolution > (uint)enumResolution.R_640)
 							{
-								return 0;
+								return 1;
 							}
 
 							m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level4;
@@ -931,7 +935,7 @@ namespace Pelbevik.TELVINIA
 
 			if(this.m_CameraParam != null)
 			{
-				if(((System.Windows.Forms.Form)this.Parent).FormBorderStyle != System.Windows.Forms.FormBorderStyle.None)
+				if(this.FindForm().FormBorderStyle != System.Windows.Forms.FormBorderStyle.None)
 				{
                     if(System.Environment.OSVersion.Version.Minor == 0)
                     {
@@ -994,11 +998,12 @@ namespace Pelbevik.TELVINIA
 			RegistryKey rKey = Registry.CurrentUser;
 			uint nModuleType = 0;
 
-			rKey = rKey.OpenSubKey("SOFTWARE\\CydeVik\\Camera",true);
+			rKey = rKey.OpenSubKey("SOFTWARE\\CydeVik\\Camera");
 
 			if(rKey != null)
 			{
 				nModuleType = Convert.ToUInt32(rKey.GetValue("ModuleType"));
+				rKey.Close();
 				return nModuleType;
 			}
 			else
@@ -1128,7 +1133,7 @@ namespace Pelbevik.TELVINIA
 					
 					DateTime currdate=DateTime.Now;
 					strFileName=currdate.ToString("yyyyMMdd");
-					strFileName=strFileName+"_"+DateTime.Now.ToString("HHmmss");
+					strFileName=strFileName+"_"+currdate.ToString("HHmmss");
 					strPath=CaptureFilePath;
 
 					if (!CaptureFilePath.EndsWith(@"\"))

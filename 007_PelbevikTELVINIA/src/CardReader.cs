@@ -49,6 +49,7 @@ namespace Pelbevik.TELVINIA
 			{
 				if(components != null)
 					components.Dispose();
+				TxtData.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -125,7 +125,7 @@ namespace Pelbevik.TELVINIA
         
         protected override void Dispose(bool disposing)
         {
-
+            base.Dispose(disposing);
         }
 
     }

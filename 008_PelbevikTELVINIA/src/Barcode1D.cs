@@ -115,7 +115,7 @@ namespace Pelbevik.TELVINIA
         
         protected override void Dispose(bool disposing)
         {
-
+            base.Dispose(disposing);
         }
 
         public class MsgHandler : MessageWindow

@@ -457,7 +457,9 @@ namespace Pelbevik.TELVINIA.v35
             ScanEventArgs ev = new ScanEventArgs();
             ev.ScanData = strData;
             ev.ScanType = strType;
-            _evtScan(this, ev);
+            BacodeScanEventHandler evtScan = _evtScan;
+            if (evtScan != null)
+                evtScan(this, ev);
         }//end of SetText
         private void GetData()
         {
@@ -524,9 +526,6 @@ namespace Pelbevik.TELVINIA.v35
         /// </summary>
         public bool GetVirtualWedgeState()
         {
-            if (m_nBarcodeHandle == 0)
-                return false;
-
             // Barcode driver가 열려 있지 않으면 열어서 가져옵니다..
             if (isOpen == false)
             {
@@ -541,10 +540,11 @@ namespace Pelbevik.TELVINIA.v35
 
 
                 useVirtualWedge = BBBarcodeGetVirtualWedge(m_nBarcodeHandle);
-                if (BBBarcodeClose(m_nBarcodeHandle) == SC_SUCCESS)
+                if (BBBarcodeClose(m_nBarcodeHandle) != SC_SUCCESS)
                 {
                     return false;
                 }
+                m_nBarcodeHandle = 0;
 
                 return useVirtualWedge;
             }
@@ -588,6 +588,7 @@ namespace Pelbevik.TELVINIA.v35
                     {
                         return false;
                     }
+                    m_nBarcodeHandle = 0;
 
                     Thread.Sleep(500);
 
@@ -668,6 +669,7 @@ namespace Pelbevik.TELVINIA.v35
                     {
                         return false;
                     }
+                    m_nBarcodeHandle = 0;
                 }
                 else
                 {
@@ -819,7 +821,7 @@ namespace Pelbevik.TELVINIA.v35
                 {
                     _scanenable = value;
 
-                    if (SC_SUCCESS == BBBarcodeScanEnable(m_nBarcodeHandle, _scanenable))
+                    if (SC_SUCCESS != BBBarcodeScanEnable(m_nBarcodeHandle, _scanenable))
                         return;
 
                     BBBarcodeUpdateSetting(m_nBarcodeHandle);
@@ -849,7 +851,7 @@ namespace Pelbevik.TELVINIA.v35
                 {
                     _decodemode = value;
 
-                    if (SC_SUCCESS == BBBarcodeSetDecodeMode(m_nBarcodeHandle, _decodemode))
+                    if (SC_SUCCESS != BBBarcodeSetDecodeMode(m_nBarcodeHandle, _decodemode))
                         return;
 
                     BBBarcodeUpdateSetting(m_nBarcodeHandle);
@@ -978,7 +980,7 @@ namespace Pelbevik.TELVINIA.v35
                 {
                     try
                     {
-                        System.Text.StringBuilder outval = new System.Text.StringBuilder();
+                        System.Text.StringBuilder outval = new System.Text.StringBuilder(256);
                         if (BBBarcodeGetRevision(m_nBarcodeHandle, eRevision.API, outval) == SC_SUCCESS)
                         {
                             strAPIVersion = outval.ToString();
@@ -1011,7 +1013,7 @@ namespace Pelbevik.TELVINIA.v35
                 {
                     try
                     {
-                        System.Text.StringBuilder outval = new System.Text.StringBuilder();
+                        System.Text.StringBuilder outval = new System.Text.StringBuilder(256);
                         if (BBBarcodeGetRevision(m_nBarcodeHandle, eRevision.DECODER, outval) == SC_SUCCESS)
                         {
                             strDecoderVersion = outval.ToString();
@@ -1043,7 +1045,7 @@ namespace Pelbevik.TELVINIA.v35
                 {
                     try
                     {
-                        System.Text.StringBuilder outval = new System.Text.StringBuilder();
+                        System.Text.StringBuilder outval = new System.Text.StringBuilder(256);
                         if (BBBarcodeGetRevision(m_nBarcodeHandle, eRevision.DRIVER, outval) == SC_SUCCESS)
                         {
                             strDriverVersion = outval.ToString();
@@ -1074,7 +1076,7 @@ namespace Pelbevik.TELVINIA.v35
             uRet = BBBarcodeImagerStreamInit(m_nBarcodeHandle, 1, ref imagerRect, true);
 
             // Form.FormBorderStyle.None = 0,
-            bool bIs = ((Form)this.Parent).FormBorderStyle != FormBorderStyle.None;
+            bool bIs = this.FindForm().FormBorderStyle != FormBorderStyle.None;
 
             if (bIs == true)
             {
@@ -1128,6 +1130,7 @@ namespace Pelbevik.TELVINIA.v35
         {
             if (disposing && components != null)
                 components.Dispose();
+            Close();
             base.Dispose(disposing);
         }
 

@@ -156,9 +156,9 @@ namespace Pelbevik.TELVINIA.v35
 
         /// <summary>
         /// Moves the preview zoom one notch away from nOldZoom toward nCurrZoom and sends the
-        /// result to the device, however far apart the two levels are. For example, Level1 to
-        /// Level4 only sets the Level2 value (25). Returns 0 on every path. The early returns skip
-        /// the device call, and they are also the only paths that skip it.
+        /// result to the device; the PreviewZoom setter passes neighbouring levels. Returns 0 when
+        /// the device was called, and 1 from the early returns, which refuse the step and are the
+        /// only paths that skip the device call.
         /// </summary>
         private uint SetModuleZoom(enumZoomLevel nOldZoom, enumZoomLevel nCurrZoom)
         {
@@ -166,10 +166,10 @@ namespace Pelbevik.TELVINIA.v35
 
             // On modules other than BM500, resolution indexes above 2 allow no zoom change at all.
             if (m_nCameraModuleType != CAMERA_MODULE_BM500 && m_ResInfo.nResolution > 2)
-                return Convert.ToUInt32(false);
+                return Convert.ToUInt32(true);
 
             if (m_nCameraModuleType == CAMERA_MODULE_BM350 && m_ResInfo.nResolution == 2 && nCurrZoom == enumZoomLevel.Level3)
-                return Convert.ToUInt32(false);
+                return Convert.ToUInt32(true);
 
             // Zooming in: on BM500, Level2 jumps to the Level4 value (100) unless the resolution
             // index is 1. On other modules it goes to the Level3 value (50).
@@ -186,7 +186,7 @@ namespace Pelbevik.TELVINIA.v35
                         if (m_nCameraModuleType == CAMERA_MODULE_BM500)
                         {
                             if (m_ResInfo.nResolution == 1)
-                                return Convert.ToUInt32(false);
+                                return Convert.ToUInt32(true);
                             m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level4);
                         }
                         else
@@ -199,7 +199,7 @@ namespace Pelbevik.TELVINIA.v35
                         if (m_nCameraModuleType == CAMERA_MODULE_BM350)
                         {
                             if (m_ResInfo.nResolution > 1)
-                                return Convert.ToUInt32(false);
+                                return Convert.ToUInt32(true);
                             m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level4);
                         }
                         else
@@ -358,15 +358,15 @@ namespace Pelbevik.TELVINIA.v35
         /// <summary>
         /// Builds the preview rectangle from the control's Location and size, then reassigns every
         /// property to itself. That replays each setter, so m_CameraParam and the device receive
-        /// all stored settings. Parent must be a Form: the cast throws for any other parent, and a
-        /// null Parent also throws. Convert.ToUInt32 throws an OverflowException if a location plus
-        /// offset comes out negative.
+        /// all stored settings. The control must sit on a Form, directly or inside a container:
+        /// without one FindForm gives null and this throws. Convert.ToUInt32 throws an
+        /// OverflowException if a location plus offset comes out negative.
         /// </summary>
         private void InitDefaultSetting()
         {
             if ((object)m_CameraParam != null)
             {
-                if (((Form)this.Parent).FormBorderStyle != FormBorderStyle.None)
+                if (this.FindForm().FormBorderStyle != FormBorderStyle.None)
                 {
                     // Each branch is chosen by Environment.Version.Minor. Bordered forms add fixed
                     // offsets in one branch and Offset_X and Offset_Y in the other.
@@ -440,12 +440,13 @@ namespace Pelbevik.TELVINIA.v35
             RegistryKey rkey = Registry.CurrentUser;
             uint nModuleType = 0;
 
-            rkey = rkey.OpenSubKey(@"SOFTWARE\CydeVik\Camera", true);
+            rkey = rkey.OpenSubKey(@"SOFTWARE\CydeVik\Camera");
 
             if (rkey == null)
                 return 0;
 
             nModuleType = Convert.ToUInt32(rkey.GetValue("ModuleType"));
+            rkey.Close();
 
             return nModuleType;
         }
@@ -498,14 +499,18 @@ namespace Pelbevik.TELVINIA.v35
                 return _PreviewZoom;
             }
             // The previous level is kept in _PreviewZoom so that SetModuleZoom can tell the
-            // direction of the step.
+            // direction of the step; the level moves one step at a time and stops at a refused one.
             set
             {
                 try
                 {
-                    _PreviewZoom_curr = value;
-                    SetModuleZoom(_PreviewZoom, _PreviewZoom_curr);
-                    _PreviewZoom = _PreviewZoom_curr; 
+                    do
+                    {
+                        _PreviewZoom_curr = (value > _PreviewZoom) ? _PreviewZoom + 1 : (value < _PreviewZoom) ? _PreviewZoom - 1 : value;
+                        if (SetModuleZoom(_PreviewZoom, _PreviewZoom_curr) != 0)
+                            break;
+                        _PreviewZoom = _PreviewZoom_curr;
+                    } while (_PreviewZoom != value);
                 }
                 catch (Exception)
                 { }
@@ -738,7 +743,7 @@ namespace Pelbevik.TELVINIA.v35
             }
         }
 
-        [DefaultValue(enumRotation.D_Default)]
+        [DefaultValue(enumResolution.R_640)]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public enumResolution Resolution
         {
@@ -932,7 +937,7 @@ namespace Pelbevik.TELVINIA.v35
         {
             Level0 = 200,
             Level1 = 175,
-            Level2 = 240,
+            Level2 = 150,
             Level3 = 125,
             Level4 = 100,
             Level5 = 75
@@ -1252,10 +1257,11 @@ namespace Pelbevik.TELVINIA.v35
                     string strSaveAsFileName;
                     string strSaveAsFile;
 
-                    // The name follows the pattern yyyyMMdd_HHmmss. Date and time come from two
-                    // separate reads of DateTime.Now.
-                    strSaveAsFileName = DateTime.Now.ToString("yyyyMMdd");
-                    strSaveAsFileName = strSaveAsFileName + "_" + DateTime.Now.ToString("HHmmss");
+                    // The name follows the pattern yyyyMMdd_HHmmss. Date and time come from one
+                    // read of DateTime.Now.
+                    DateTime now = DateTime.Now;
+                    strSaveAsFileName = now.ToString("yyyyMMdd");
+                    strSaveAsFileName = strSaveAsFileName + "_" + now.ToString("HHmmss");
 
                     if (!CaptureFilePath.EndsWith(@"\"))
                     {

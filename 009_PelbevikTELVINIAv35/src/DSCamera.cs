@@ -64,6 +64,11 @@ namespace Pelbevik.TELVINIA.v35
         /// before Open.
         /// </summary>
         private MediaSubTypes mediasubtype;
+        /// <summary>
+        /// The token of the instance whose Open holds the shared native camera.
+        /// </summary>
+        private static object openedBy;
+        private readonly object token = new object();
 
         /// <summary>
         /// This does not close the camera. Only the finalizer calls BBDSCameraClose, so calling
@@ -124,10 +129,12 @@ namespace Pelbevik.TELVINIA.v35
         ~DSCamera()
         {
             // Exceptions are swallowed here so that a failing native call cannot escape the
-            // finalizer.
+            // finalizer. The camera is shared, so it is closed only while this instance's Open
+            // still holds it.
             try
             {
-                BBDSCameraClose();
+                if (openedBy == token)
+                    BBDSCameraClose();
             }
             catch { }
         }
@@ -182,6 +189,7 @@ namespace Pelbevik.TELVINIA.v35
             int ret = BBDSCameraOpen2(this.Handle, 0, 0, this.Width, this.Height, MediaSubType);
             if (ret == 0)
             {
+                openedBy = token;
                 InitializeDSCamera();
                 return true;
             }
@@ -191,6 +199,7 @@ namespace Pelbevik.TELVINIA.v35
 
         public bool Close()
         {
+            openedBy = null;
             int ret = BBDSCameraClose();
             if (ret == 0)
                 return true;

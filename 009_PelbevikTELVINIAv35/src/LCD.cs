@@ -49,6 +49,9 @@ namespace Pelbevik.TELVINIA.v35
         [DllImport("coredll.dll", SetLastError = true)]
         private static extern IntPtr GetDC(IntPtr wHwnd);
 
+        [DllImport("coredll.dll", SetLastError = true)]
+        private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         #endregion
 
         #region internal constants
@@ -228,6 +231,7 @@ namespace Pelbevik.TELVINIA.v35
 					0x00
 				};
             i = ExtEscape(hdc, SETPOWERMANAGEMENT, 12, bInBuffer, 0, IntPtr.Zero);
+            ReleaseDC(IntPtr.Zero, hdc);
         }
 
         /// <summary>
@@ -245,6 +249,7 @@ namespace Pelbevik.TELVINIA.v35
 					0x00
 				};
             i = ExtEscape(hdc, SETPOWERMANAGEMENT, 12, bInBuffer, 0, IntPtr.Zero);
+            ReleaseDC(IntPtr.Zero, hdc);
         }
 
         /// <summary> 

@@ -323,6 +323,7 @@ namespace Pelbevik.TELVINIA.v35
                 IntPtr hbmList = CreateDIBSection(hdcScreen, InfoAsIntPtr, 1, ref pvBits, IntPtr.Zero, 0);
 
                 BITMAPINFOHEADER info2 = (BITMAPINFOHEADER)Marshal.PtrToStructure(InfoAsIntPtr, typeof(BITMAPINFOHEADER));
+                LocalFree(InfoAsIntPtr);
 
                 IntPtr hOld = SelectObject(hDC, hbmList);
 

@@ -95,9 +95,9 @@ namespace Pelbevik.TELVINIA.v35
             {
                 try
                 {
-                    // The adapter name goes into a ten-character buffer. Empty text comes back if
+                    // The adapter name goes into a 256-character buffer. Empty text comes back if
                     // the native call throws, for example when the library cannot be loaded.
-                    StringBuilder name = new StringBuilder(10);
+                    StringBuilder name = new StringBuilder(256);
                     BBGetFirstWirelessNetworkCard(name);
 
                     return name.ToString();
@@ -145,7 +145,7 @@ namespace Pelbevik.TELVINIA.v35
             {
                 try
                 {
-                    StringBuilder ssid = new StringBuilder();
+                    StringBuilder ssid = new StringBuilder(33);
                     BBGetSSID(ssid);
                     return ssid.ToString();
                 }

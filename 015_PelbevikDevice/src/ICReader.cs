@@ -657,7 +657,7 @@ namespace Pelbevik.Device {
                 try {
                     BBRFReader_GetEMVVersion(arrResult);
                     if(arrResult != null && arrResult.Length > 0) {
-                        strRetVal = System.Text.Encoding.ASCII.GetString(arrResult, 0, arrResult.Length);
+                        strRetVal = System.Text.Encoding.ASCII.GetString(arrResult, 0, arrResult.Length).TrimEnd('\0');
                     }
                     else {
                         strRetVal = string.Empty;

@@ -253,6 +253,8 @@ namespace Pelbevik.Network.Modem
 		public void Dispose()
 		{
 			OnStatusChanged = null;
+			Disconnect();
+			_TxtBox.Dispose();
 
 			if (msgHandler != null)
 			{
@@ -295,7 +297,6 @@ namespace Pelbevik.Network.Modem
 				try
 				{
 					ReleaseConnection(hConnMgr, lCache);
-					_CloseHandle(hConnMgr);
 					hConnMgr = IntPtr.Zero;
 				}
 				catch (Win32Exception )
@@ -329,7 +330,7 @@ namespace Pelbevik.Network.Modem
 				string strUri = value.Trim();
 
 				//prepend http://
-				if (!strUri.ToLower().StartsWith("http://"))
+				if (!strUri.ToLower().StartsWith("http://") && !strUri.ToLower().StartsWith("https://"))
 				{
 					strUri = string.Format("http://{0}", strUri);
 				}
@@ -497,7 +498,7 @@ namespace Pelbevik.Network.Modem
 		
 		private void ReleaseConnection(IntPtr hConnection, long lCache)
 		{
-			int nRet = _ConnMgrReleaseConnection(hConnection, lCache);
+			int nRet = _ConnMgrReleaseConnection(hConnection, (int)lCache);
 		
 			if (nRet != ErrorCodes.SUCCESS)
 			{
@@ -604,7 +605,7 @@ namespace Pelbevik.Network.Modem
 		private static extern int _ConnMgrReleaseConnection
 		(
 			IntPtr hConnection,
-			long lCache
+			int lCache
 		);
 		
 		[DllImport("cellcore.dll", EntryPoint="ConnMgrEnumDestinations", SetLastError=true)]

@@ -194,6 +194,7 @@ namespace Pelbevik.Network.Modem
 		public void Dispose()
 		{
 			OnStatusChanged = null;
+			_TxtBox.Dispose();
 
 			if (msgHandler != null)
 			{
@@ -482,6 +483,7 @@ namespace Pelbevik.Network.Modem
 			if (!m_hRasConn.Equals(IntPtr.Zero))
 			{
 				RASCONNSTATUS statusConn = new RASCONNSTATUS();
+				statusConn.dwSize = Marshal.SizeOf(typeof(RASCONNSTATUS));
 				int nRet = _RasGetConnectStatus(m_hRasConn, ref statusConn);
 
 				statusRas = statusConn.rasconnstate;
@@ -542,6 +544,10 @@ namespace Pelbevik.Network.Modem
 				}
 				catch (Win32Exception )
 				{
+					if (OnStatusChanged != null)
+					{
+						SetEvent((IntPtr)(int)GetConnectionStatus());
+					}
 				}
 				catch (System.Exception )
 				{

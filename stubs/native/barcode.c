@@ -15,7 +15,7 @@
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
 static struct {
-    int handle, scan_enable, decode_mode, timeout, decode_on_time, pushing, trigger, wedge, streaming;
+    int handle, scan_enable, decode_mode, timeout, decode_on_time, pushing, trigger, wedge, streaming, saves;
     char prefix[64], suffix[64];
 } bc;
 
@@ -34,9 +34,9 @@ static void barcode_save(void)
 {
     stub_write("barcode.state",
                "open=%d\nprefix=%s\nsuffix=%s\nscan_enable=%d\ndecode_mode=%d\ntimeout=%d\n"
-               "decode_on_time=%d\npushing_trigger=%d\ntrigger=%d\nvirtual_wedge=%d\nimager=%s\n",
+               "decode_on_time=%d\npushing_trigger=%d\ntrigger=%d\nvirtual_wedge=%d\nimager=%s\nsaves=%d\n",
                bc.handle != 0, bc.prefix, bc.suffix, bc.scan_enable, bc.decode_mode, bc.timeout,
-               bc.decode_on_time, bc.pushing, bc.trigger, bc.wedge, bc.streaming ? "streaming" : "stopped");
+               bc.decode_on_time, bc.pushing, bc.trigger, bc.wedge, bc.streaming ? "streaming" : "stopped", bc.saves);
 }
 
 uint32_t BBBarcodeOpen(int enable_trigger)
@@ -153,6 +153,7 @@ int BBBarcodeXmlFileSave(int handle)
 {
     if (!VALID(handle))
         return 0;
+    bc.saves++;
     barcode_save();
     return 1;
 }
@@ -166,7 +167,7 @@ uint32_t BBBarcodeGetRevision(int handle, uint8_t revision, char *out)
         return SC_ERR_NORMAL;
     if (revision > 2 || !stub_get(keys[revision], value, sizeof value))
         return SC_ERR_NOPARAMVALUE;
-    snprintf(out, 16, "%s", value);         /* the callers' buffers hold 16 characters */
+    snprintf(out, 256, "%s", value);        /* a revision string holds up to 256 characters */
     return SC_SUCCESS;
 }
 

@@ -163,9 +163,13 @@ int PlaySound(const char *sound, void *module, int flags)
     return 1;
 }
 
-void NKDbgPrintfW(const char *message)
+/* printf-style, as on the device: the first argument is the format. */
+void NKDbgPrintfW(const char *format, ...)
 {
-    stub_append("debug.log", "%s", message ? message : "");
+    va_list ap;
+    va_start(ap, format);
+    stub_put("debug.log", "a", format ? format : "", ap);
+    va_end(ap);
 }
 
 /* ---- Libraries, events and handles ---- */

@@ -202,6 +202,8 @@ uint32_t RasHangUp(void *connection)
 
 uint32_t RasGetConnectStatus(void *connection, RASCONNSTATUS *status)
 {
+    if (!status || status->dwSize != (int32_t)sizeof(RASCONNSTATUS))
+        return ERROR_INVALID_SIZE;
     pthread_mutex_lock(&lock);
     int i = dial_index(connection);
     if (i < 0) {

@@ -343,7 +343,7 @@ int GetAdaptersInfo(void *buffer, int32_t *size)
                 inet_ntop(AF_INET, &((struct sockaddr_in *)a->ifa_netmask)->sin_addr, node->IpMask.String, 16);
             last = node;
         }
-        ad->CurrentIpAddress = &ad->IpAddressList;
+        /* CurrentIpAddress stays NULL, as the device usually leaves it. */
         default_gateway(names[i], ad->GatewayList.IpAddress.String);
     }
     *size = needed;

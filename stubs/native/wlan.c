@@ -41,7 +41,7 @@ int BBGetWLanStatus(void)
     return !radio ? WLAN_OFF : joined_ssid[0] ? WLAN_CONNECTED : WLAN_SEARCHING;
 }
 
-/* The callers' buffers: card name 10 characters, SSID 16, addresses 20. */
+/* The callers' buffers: card name 256 characters, SSID 33 (32 and the end), addresses 20. */
 static void device_value(const char *key, char *out, size_t size)
 {
     char value[128];
@@ -50,7 +50,7 @@ static void device_value(const char *key, char *out, size_t size)
 
 void BBGetFirstWirelessNetworkCard(char *name)
 {
-    device_value("wlan_card", name, 10);
+    device_value("wlan_card", name, 256);
 }
 
 void BBGetModemMACAddress(char *mac)
@@ -60,7 +60,7 @@ void BBGetModemMACAddress(char *mac)
 
 void BBGetSSID(char *ssid)
 {
-    snprintf(ssid, 16, "%s", joined_ssid);
+    snprintf(ssid, 33, "%s", joined_ssid);
 }
 
 void BBGetMACAddress(char *bssid)

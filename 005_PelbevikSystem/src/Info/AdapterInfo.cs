@@ -272,17 +272,19 @@ namespace Pelbevik.System.Info
 				else rtnInfo.AdapterDescription += Convert.ToChar(adapter.AdapterDescription[i]);
 
 			rtnInfo.Address = "";
-			for (int i = 0; i < adapter.AddressLength - 1; i++)
+			for (int i = 0; i < (int)adapter.AddressLength - 1; i++)
 				rtnInfo.Address +=
 					String.Format("{0:X2}:", adapter.Address[i]);
-			rtnInfo.Address += String.Format("{0:X2}",
+			if (adapter.AddressLength > 0)
+				rtnInfo.Address += String.Format("{0:X2}",
 							adapter.Address[adapter.AddressLength - 1]);
 
 			rtnInfo.Index = adapter.Index;
 			rtnInfo.Type = adapter.Type;
 			rtnInfo.DhcpEnabled = (adapter.DhcpEnabled == 1) ? true : false;
 
-			addr = (_IP_ADDR_STRING)Marshal.PtrToStructure(
+			addr = (adapter.CurrentIpAddress == IntPtr.Zero) ? adapter.IpAddressList :
+				(_IP_ADDR_STRING)Marshal.PtrToStructure(
 									adapter.CurrentIpAddress, typeof(_IP_ADDR_STRING));
 			rtnInfo.CurrentIpAddress = ConvertAddressString(addr);
 

@@ -71,7 +71,7 @@ namespace Pelbevik.System.Power
 			UNATTENDED=0x00400000, 
 			RESET=0x00800000, 
 			USERIDLE=0x01000000, 
-			PASSWORD=0x01000000,
+			PASSWORD=0x10000000,
 			STATE=0xFFFF0000
 		}
 		[DllImport("coredll.dll", EntryPoint = "GetSystemPowerStatusEx2", SetLastError=true)]

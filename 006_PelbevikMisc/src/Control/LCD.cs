@@ -29,7 +29,7 @@ using System.Runtime.InteropServices;
         [DllImport("BBSysApi.dll", EntryPoint = "BBLCDSetDimm", SetLastError = true)]
         static extern int _BBLCDSetDimm(IntPtr hLCD, int dwLevel);
 
-        [DllImport("BBAppApi.dll", EntryPoint = "BBLCDSetTogglen", SetLastError = true)]
+        [DllImport("BBAppApi.dll", EntryPoint = "BBLCDSetToggle", SetLastError = true)]
         static extern int _BBLCDSetToggle(IntPtr hLCD);
 
         [DllImport("BBAppApi.dll", EntryPoint = "BBLCDSetToggleScreen", SetLastError = true)]
@@ -250,9 +250,15 @@ using System.Runtime.InteropServices;
                     if (LCD.hLCD == System.IntPtr.Zero)
                     {
                         LCD.hLCD = _BBLCDOpen(0);
-                        _BBLCDSetToggle(LCD.hLCD);
-                        _BBLCDClose(LCD.hLCD);
-                        LCD.hLCD = System.IntPtr.Zero;
+                        try
+                        {
+                            _BBLCDSetToggle(LCD.hLCD);
+                        }
+                        finally
+                        {
+                            _BBLCDClose(LCD.hLCD);
+                            LCD.hLCD = System.IntPtr.Zero;
+                        }
                     }
                     else
                     {

@@ -56,6 +56,7 @@ namespace Pelbevik.Misc.Log
             eFilter = Filter;
             bCreateNew = CreateNew;
             WriteLogLine(Log);
+            bCreateNew = false;
         }
 
         /// <summary>
@@ -122,6 +123,7 @@ namespace Pelbevik.Misc.Log
             eFilter = Filter;
             bCreateNew = CreateNew;
             WriteLog(Log);
+            bCreateNew = false;
         }
 
         /// <summary>

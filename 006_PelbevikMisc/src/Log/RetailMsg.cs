@@ -8,18 +8,18 @@ namespace Pelbevik.Misc.Log
     public class RetailMsg
     {
         [DllImport("coredll.dll", EntryPoint = "NKDbgPrintfW")]
-        private static extern void _RetailMsg(string message);
+        private static extern void _RetailMsg(string format, string message);
 
         private static void WriteMsg(bool condition, string message, bool useCategory, string category)
         {
             if (condition == false) return;
             if (useCategory == true)
             {
-                _RetailMsg(string.Format("{0}: {1}", category, message));
+                _RetailMsg("%s", string.Format("{0}: {1}", category, message));
             }
             else
             {
-                _RetailMsg(string.Format("{0}", message));
+                _RetailMsg("%s", string.Format("{0}", message));
             }
         }
 
