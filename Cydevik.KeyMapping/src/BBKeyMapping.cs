@@ -208,27 +208,22 @@ namespace Cydevik.KeyMapping
 
         public bool Init()
         {
-            bool ret = _BBKeyMapping_Init();
-            return ret;
+            return _BBKeyMapping_Init();
         }
 
         public bool Close()
         {
-            bool ret = _BBKeyMapping_Close();
-            return ret;
+            return _BBKeyMapping_Close();
         }
 
         public int GetKeyCount()
         {
-            ushort nKeyCount = _BBKeyMapping_GetKeyCount();
-            return Convert.ToInt32(nKeyCount);
-
+            return _BBKeyMapping_GetKeyCount();
         }
 
         public bool GetKeyData(int nIndex, ref ushort wKey, ref ushort wType, StringBuilder strName, int nBuffer_Length)
         {
-            bool ret = _BBKeyMapping_GetKeyData(nIndex, ref wKey, ref wType, strName, (uint)nBuffer_Length);
-            return ret;
+            return _BBKeyMapping_GetKeyData(nIndex, ref wKey, ref wType, strName, (uint)nBuffer_Length);
         }
 
         public bool SetKeyData(int nIndex, ushort wKey, ushort wType)
@@ -246,8 +241,7 @@ namespace Cydevik.KeyMapping
 
         public bool SetDefaultKey()
         {
-            bool ret = _BBKeyMapping_SetDefaultKey();
-            return ret;
+            return _BBKeyMapping_SetDefaultKey();
         }
 
     }
