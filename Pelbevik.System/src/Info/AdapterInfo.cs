@@ -238,7 +238,7 @@ namespace Pelbevik.System.Info
 				IP_ADAPTER_INFO[] rtnAdapters = new IP_ADAPTER_INFO[lstAdapters.Count];
 
 				for (int i = 0; i < lstAdapters.Count; i++)
-					rtnAdapters[i] = CovertAdapterInfo(lstAdapters[i]);
+					rtnAdapters[i] = ConvertAdapterInfo(lstAdapters[i]);
 
 				lstAdapters.Clear(); lstAdapters = null;
 				Marshal.FreeHGlobal(pAdapters);
@@ -250,7 +250,7 @@ namespace Pelbevik.System.Info
 
 		}
 
-		private static IP_ADAPTER_INFO CovertAdapterInfo(_IP_ADAPTER_INFO adapter)
+		private static IP_ADAPTER_INFO ConvertAdapterInfo(_IP_ADAPTER_INFO adapter)
 		{
 			IP_ADAPTER_INFO rtnInfo = new IP_ADAPTER_INFO();
 			_IP_ADDR_STRING addr = new _IP_ADDR_STRING();
@@ -281,7 +281,7 @@ namespace Pelbevik.System.Info
 
 			rtnInfo.Index = adapter.Index;
 			rtnInfo.Type = adapter.Type;
-			rtnInfo.DhcpEnabled = (adapter.DhcpEnabled == 1) ? true : false;
+			rtnInfo.DhcpEnabled = adapter.DhcpEnabled == 1;
 
 			addr = (adapter.CurrentIpAddress == IntPtr.Zero) ? adapter.IpAddressList :
 				(_IP_ADDR_STRING)Marshal.PtrToStructure(
@@ -314,16 +314,12 @@ namespace Pelbevik.System.Info
 			for (int i = 0; i < list.Count; i++)
 				rtnInfo.GatewayList[i] = ConvertAddressString(list[i]);
 
-			rtnInfo.DhcpEnabled = (adapter.DhcpEnabled == 1) ? true : false;
-
 			rtnInfo.DhcpServer = ConvertAddressString(adapter.DhcpServer);
 
 			if (rtnInfo.DhcpEnabled)
 			{
-				DateTime dt = new DateTime(1970, 1, 1);
-				DateTime dt2 = dt.AddSeconds(adapter.LeaseObtained);
-
-				rtnInfo.LeaseObtained = dt2.ToLocalTime();
+				rtnInfo.LeaseObtained =
+					new DateTime(1970, 1, 1).AddSeconds(adapter.LeaseObtained).ToLocalTime();
 				rtnInfo.LeaseExpires =
 					new DateTime(1970, 1, 1).AddSeconds(adapter.LeaseExpires).ToLocalTime();
 			}
@@ -332,7 +328,7 @@ namespace Pelbevik.System.Info
 				rtnInfo.LeaseObtained = new DateTime();
 				rtnInfo.LeaseExpires = new DateTime();
 			}
-			rtnInfo.HaveWins = (adapter.HaveWins == 1) ? true : false;
+			rtnInfo.HaveWins = adapter.HaveWins == 1;
 			rtnInfo.PrimaryWinsServer = ConvertAddressString(adapter.PrimaryWinsServer);
 			rtnInfo.SecondaryWinsServer = ConvertAddressString(adapter.SecondaryWinsServer);
 

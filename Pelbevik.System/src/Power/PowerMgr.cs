@@ -75,7 +75,7 @@ namespace Pelbevik.System.Power
 			STATE=0xFFFF0000
 		}
 		[DllImport("coredll.dll", EntryPoint = "GetSystemPowerStatusEx2", SetLastError=true)]
-		private static extern uint _GetSystemPowerStateEx2(ref PowerMgr.SYSTEM_POWER_STATUS_EX2 SystemPowerStatus, int Size, bool update);
+		private static extern uint _GetSystemPowerStatusEx2(ref PowerMgr.SYSTEM_POWER_STATUS_EX2 SystemPowerStatus, int Size, bool update);
 
 		[DllImport("coredll.dll", EntryPoint = "SetSystemPowerState", SetLastError = true)]
 		private static extern uint _SetSystemPowerState(StringBuilder psState, PowerMgr.POWER_STATE StateFlags, uint Options);
@@ -91,7 +91,7 @@ namespace Pelbevik.System.Power
 			powStatus = new PowerMgr.SYSTEM_POWER_STATUS_EX2();
 			size = Marshal.SizeOf(typeof(PowerMgr.SYSTEM_POWER_STATUS_EX2));
 
-			result = _GetSystemPowerStateEx2(ref powStatus, size, isLastInfo);
+			result = _GetSystemPowerStatusEx2(ref powStatus, size, isLastInfo);
 
 			// 성공인 경우 result != 0
 			// 이 경우 실제 돌려받은 size가 돌려주고 실패인 경우 0을 리턴
