@@ -270,7 +270,7 @@ namespace Pelbevik.TELVINIA
 			{
 				try
 				{	
-				_capturestrobeon = Convert.ToBoolean(value);
+				_capturestrobeon = value;
 			    if(m_nCameraModuleType != CAMERA_MODULE_BM500)
 			    {
 					m_CameraParam.capture_strobe_on=Convert.ToUInt32(_capturestrobeon);
@@ -516,7 +516,7 @@ namespace Pelbevik.TELVINIA
 			{
 				try
 				{
-				_soundfilepath = Convert.ToString(value);
+				_soundfilepath = value;
 				}
 				catch(Exception ex) //System error
 				{

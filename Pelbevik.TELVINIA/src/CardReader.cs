@@ -57,7 +57,6 @@ namespace Pelbevik.TELVINIA
 		#region 컴포넌트 디자이너에서 생성한 코드 
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CardReader));
 		}
 		
         #endregion

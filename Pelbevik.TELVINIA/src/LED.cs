@@ -136,11 +136,11 @@ namespace Pelbevik.TELVINIA
 		public void TurnOn(int nMilliSecond)
 		{
 			nMS = nMilliSecond;
-			th = new Thread(new System.Threading.ThreadStart(vr));
+			th = new Thread(new System.Threading.ThreadStart(TurnOnForTime));
 			th.Start();
 		}
 		
-		private void vr()
+		private void TurnOnForTime()
 		{
 			TurnOn();
 			System.Threading.Thread.Sleep(nMS);
@@ -283,11 +283,11 @@ namespace Pelbevik.TELVINIA
 		public void Vibrate(int nMilliSecond)
 		{
 			nMS = nMilliSecond;
-			th = new System.Threading.Thread(new System.Threading.ThreadStart(vr));
+			th = new System.Threading.Thread(new System.Threading.ThreadStart(VibrateForTime));
 			th.Start();
 		}
 		
-		private void vr()
+		private void VibrateForTime()
 		{
 			Vibrate();
 			System.Threading.Thread.Sleep(nMS);
