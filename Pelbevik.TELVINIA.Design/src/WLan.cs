@@ -15,7 +15,7 @@ namespace Pelbevik.TELVINIA
         public String IPAddress { get { return null; } }
         public String SubnetMask { get { return null; } }
         public String Gateway { get { return null; } }
-        public WLanStatus WLanStatus { get { return new WLanStatus(); } }
+        public WLanStatus WLanStatus { get { return WLanStatus.Off; } }
 
         public void Connect(APINFO AP, string Key)
         {

@@ -25,7 +25,7 @@ namespace Pelbevik.TELVINIA
 
         #endregion
         [Category("Settings"), Description("Gets the openning state of the CardReader")]
-        public Boolean isOpen { get { return new bool(); } }
+        public Boolean isOpen { get { return false; } }
 
         #region method
         protected override void Dispose(bool disposing)
