@@ -465,26 +465,26 @@ namespace Pelbevik.TELVINIA.v35
         {
             if (_evtScan != null)
             {
-                byte[] strRef = new byte[4096];
+                byte[] rawData = new byte[4096];
                 string strResult = "";
                 string strType = "";
 
-                int readsize = 4096;
-                int readsize1 = 4096;
+                int rawBufSize = 4096;
+                int rawReadSize = 4096;
                 eSymbology type = eSymbology.NOTAPPLICABLE;
-                StringBuilder strRef1 = new StringBuilder(1024);
-                int nCapacity = strRef1.Capacity;
-                int readsize3 = 0;
+                StringBuilder data = new StringBuilder(1024);
+                int nCapacity = data.Capacity;
+                int readSize = 0;
 
                 uint uRet = 0;
 
                 try
                 {
-                    uRet = BBBarcodeGetDecodeDataNTypeRaw(m_nBarcodeHandle, strRef, ref type, readsize, ref readsize1);
+                    uRet = BBBarcodeGetDecodeDataNTypeRaw(m_nBarcodeHandle, rawData, ref type, rawBufSize, ref rawReadSize);
 
-                    if (uRet == (uint)SC_SUCCESS)
+                    if (uRet == SC_SUCCESS)
                     {
-                        strResult = System.Text.Encoding.Default.GetString(strRef).Replace("\0", "").Trim();
+                        strResult = System.Text.Encoding.Default.GetString(rawData).Replace("\0", "").Trim();
                         strType = GetBarcodeType(type);
 
                         if (SoundPlayUse)
@@ -500,9 +500,9 @@ namespace Pelbevik.TELVINIA.v35
                 }
                 catch
                 {
-                    if (BBBarcodeGetDecodeDataNType(m_nBarcodeHandle, strRef1, ref type, nCapacity, ref readsize3) == SC_SUCCESS)
+                    if (BBBarcodeGetDecodeDataNType(m_nBarcodeHandle, data, ref type, nCapacity, ref readSize) == SC_SUCCESS)
                     {
-                        strResult = strRef1.ToString();
+                        strResult = data.ToString();
                         strType = GetBarcodeType(type);
 
                         if (SoundPlayUse)
@@ -720,7 +720,7 @@ namespace Pelbevik.TELVINIA.v35
             {
                 try
                 {
-                    _prefix = Convert.ToString(value);
+                    _prefix = value;
 
                     if (SC_SUCCESS != BBBarcodeSetPrefix(m_nBarcodeHandle, _prefix))
                         return;
@@ -747,7 +747,7 @@ namespace Pelbevik.TELVINIA.v35
             {
                 try
                 {
-                    _Suffix = Convert.ToString(value);
+                    _Suffix = value;
 
                     if (SC_SUCCESS != BBBarcodeSetSuffix(m_nBarcodeHandle, _Suffix))
                         return;
@@ -783,7 +783,7 @@ namespace Pelbevik.TELVINIA.v35
             }
             set
             {
-                _soundfilepath = Convert.ToString(value);
+                _soundfilepath = value;
             }
         }
 
@@ -962,7 +962,7 @@ namespace Pelbevik.TELVINIA.v35
                     return false;
                 }
             }
-            set { try { bool bvalue = value; BBBarcodeSetTrigger(m_nBarcodeHandle, bvalue); } catch (Exception) { } }
+            set { try { BBBarcodeSetTrigger(m_nBarcodeHandle, value); } catch (Exception) { } }
         }
 
         /// <summary>
@@ -1076,9 +1076,9 @@ namespace Pelbevik.TELVINIA.v35
             uRet = BBBarcodeImagerStreamInit(m_nBarcodeHandle, 1, ref imagerRect, true);
 
             // Form.FormBorderStyle.None = 0,
-            bool bIs = this.FindForm().FormBorderStyle != FormBorderStyle.None;
+            bool hasBorder = this.FindForm().FormBorderStyle != FormBorderStyle.None;
 
-            if (bIs == true)
+            if (hasBorder == true)
             {
                 if (Environment.Version.Minor == 0)
                 {

@@ -31,19 +31,18 @@ namespace Pelbevik.TELVINIA.v35
         /// </summary>
         private void SetQuality(enumQuality nQuality)
         {
-            enumQuality quality = nQuality;
-            switch (quality)
+            switch (nQuality)
             {
                 case enumQuality.Low:
-                    m_CameraParam.ImageQuality = Convert.ToUInt32(enumQualityValue.Low);
+                    m_CameraParam.ImageQuality = (uint)enumQualityValue.Low;
                     break;
 
                 case enumQuality.Mid:
-                    m_CameraParam.ImageQuality = Convert.ToUInt32(enumQualityValue.Mid);
+                    m_CameraParam.ImageQuality = (uint)enumQualityValue.Mid;
                     break;
 
                 case enumQuality.High:
-                    m_CameraParam.ImageQuality = Convert.ToUInt32(enumQualityValue.High);
+                    m_CameraParam.ImageQuality = (uint)enumQualityValue.High;
                     break;
             }
         }
@@ -93,11 +92,11 @@ namespace Pelbevik.TELVINIA.v35
         {
             if (m_nCameraModuleType == CAMERA_MODULE_BM500 && nRes == enumResolution.R_800)
             {
-                m_nResolution = Convert.ToUInt32(nRes + 1);
+                m_nResolution = (uint)nRes + 1;
             }
             else
             {
-                m_nResolution = Convert.ToUInt32(nRes);
+                m_nResolution = (uint)nRes;
             }
         }
         private void ChangeResolution(enumResolution nRes)
@@ -105,7 +104,7 @@ namespace Pelbevik.TELVINIA.v35
             // A request above the module's highest index falls back to R_640, not to the highest
             // index. With m_nLastResolution at 3 on BM500 or BM350, asking for R_1600 (4)
             // therefore yields 480 x 640.
-            if (Convert.ToInt32(nRes) > Convert.ToInt32(m_nLastResolution))
+            if ((int)nRes > m_nLastResolution)
             {
                 SetResolution(enumResolution.R_640);
             }
@@ -121,34 +120,34 @@ namespace Pelbevik.TELVINIA.v35
             // PreviewZoom call.
             switch (m_nCameraModuleType)
             {
-                case 1:
+                case CAMERA_MODULE_BM500:
                     // On BM500 any index above 0 forces the minimum zoom value 0.
-                    if (m_ResInfo.nResolution > 0)
+                    if (m_ResInfo.nResolution > (uint)enumResolution.R_320)
                     {
-                        m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevel.Level1);       // 최소
+                        m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level1;       // 최소
                     }
                     break;
 
-                case 2:
+                case CAMERA_MODULE_BM350:
                     // On BM350 index 2 allows zoom up to the Level3 value (50), so a Level4 value
                     // of 100 is lowered to 50. Indexes above 2 drop to the minimum.
-                    if (m_ResInfo.nResolution == 2)
+                    if (m_ResInfo.nResolution == (uint)enumResolution.R_800)
                     {
-                        if (m_CameraParam.preview_zoom == Convert.ToUInt32(enumZoomLevelValue.Level4))
+                        if (m_CameraParam.preview_zoom == (uint)enumZoomLevelValue.Level4)
                         {
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level3);
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level3;
                         }
                     }
-                    else if (m_ResInfo.nResolution > 2)
+                    else if (m_ResInfo.nResolution > (uint)enumResolution.R_800)
                     {
-                        m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevel.Level1);       // 최소
+                        m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level1;       // 최소
                     }
                     break;
 
                 default:
-                    if (m_ResInfo.nResolution > 2)
+                    if (m_ResInfo.nResolution > (uint)enumResolution.R_800)
                     {
-                        m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevel.Level1);       // 최소
+                        m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level1;       // 최소
                     }
                     break;
             }
@@ -165,11 +164,11 @@ namespace Pelbevik.TELVINIA.v35
             GetResolution();
 
             // On modules other than BM500, resolution indexes above 2 allow no zoom change at all.
-            if (m_nCameraModuleType != CAMERA_MODULE_BM500 && m_ResInfo.nResolution > 2)
-                return Convert.ToUInt32(true);
+            if (m_nCameraModuleType != CAMERA_MODULE_BM500 && m_ResInfo.nResolution > (uint)enumResolution.R_800)
+                return 1;
 
-            if (m_nCameraModuleType == CAMERA_MODULE_BM350 && m_ResInfo.nResolution == 2 && nCurrZoom == enumZoomLevel.Level3)
-                return Convert.ToUInt32(true);
+            if (m_nCameraModuleType == CAMERA_MODULE_BM350 && m_ResInfo.nResolution == (uint)enumResolution.R_800 && nCurrZoom == enumZoomLevel.Level3)
+                return 1;
 
             // Zooming in: on BM500, Level2 jumps to the Level4 value (100) unless the resolution
             // index is 1. On other modules it goes to the Level3 value (50).
@@ -180,31 +179,31 @@ namespace Pelbevik.TELVINIA.v35
                     case enumZoomLevel.Level4:
                         break;
                     case enumZoomLevel.Level1:
-                        m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level2);
+                        m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level2;
                         break;
                     case enumZoomLevel.Level2:
                         if (m_nCameraModuleType == CAMERA_MODULE_BM500)
                         {
-                            if (m_ResInfo.nResolution == 1)
-                                return Convert.ToUInt32(true);
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level4);
+                            if (m_ResInfo.nResolution == (uint)enumResolution.R_640)
+                                return 1;
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level4;
                         }
                         else
                         {
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level3);
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level3;
                         }
                         break;
                     case enumZoomLevel.Level3:
                         // On BM350, Level3 to Level4 is allowed only at resolution index 0 or 1.
                         if (m_nCameraModuleType == CAMERA_MODULE_BM350)
                         {
-                            if (m_ResInfo.nResolution > 1)
-                                return Convert.ToUInt32(true);
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level4);
+                            if (m_ResInfo.nResolution > (uint)enumResolution.R_640)
+                                return 1;
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level4;
                         }
                         else
                         {
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level4);
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level4;
                         }
                         break;
                     default:
@@ -218,19 +217,19 @@ namespace Pelbevik.TELVINIA.v35
                     case enumZoomLevel.Level1:
                         break;
                     case enumZoomLevel.Level2:
-                        m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level1);
+                        m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level1;
                         break;
                     case enumZoomLevel.Level3:
-                        m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level2);
+                        m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level2;
                         break;
                     case enumZoomLevel.Level4:
                         if (m_nCameraModuleType == CAMERA_MODULE_BM500)
                         {
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level2);
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level2;
                         }
                         else
                         {
-                            m_CameraParam.preview_zoom = Convert.ToUInt32(enumZoomLevelValue.Level3);
+                            m_CameraParam.preview_zoom = (uint)enumZoomLevelValue.Level3;
                         }
                         break;
                 }
@@ -238,7 +237,7 @@ namespace Pelbevik.TELVINIA.v35
             // Reached when the levels are equal as well, so a repeated assignment from
             // InitDefaultSetting resends the current preview_zoom.
             m_Camera.PreviewZoom(ref m_CameraParam);
-            return Convert.ToUInt32(false);
+            return 0;
         }
 
         /// <summary>
@@ -254,64 +253,64 @@ namespace Pelbevik.TELVINIA.v35
                     switch (m_nCameraModuleType)
                     {
                         case 1:
-                            return Convert.ToUInt32(EnumBrightnessValueBM500.Level0);
+                            return (uint)EnumBrightnessValueBM500.Level0;
                         case 2:
-                            return Convert.ToUInt32(EnumBrightnessValueBM350.Level0);
+                            return (uint)EnumBrightnessValueBM350.Level0;
                         default:
-                            return Convert.ToUInt32(EnumBrightnessValueDefault.Level0);
+                            return (uint)EnumBrightnessValueDefault.Level0;
                     }
                 case enumBrightness.Level1:
                     switch (m_nCameraModuleType)
                     {
                         case 1:
-                            return Convert.ToUInt32(EnumBrightnessValueBM500.Level1);
+                            return (uint)EnumBrightnessValueBM500.Level1;
                         case 2:
-                            return Convert.ToUInt32(EnumBrightnessValueBM350.Level1);
+                            return (uint)EnumBrightnessValueBM350.Level1;
                         default:
-                            return Convert.ToUInt32(EnumBrightnessValueDefault.Level1);
+                            return (uint)EnumBrightnessValueDefault.Level1;
                     }
                 case enumBrightness.Level2:
                     switch (m_nCameraModuleType)
                     {
                         case 1:
-                            return Convert.ToUInt32(EnumBrightnessValueBM500.Level2);
+                            return (uint)EnumBrightnessValueBM500.Level2;
                         case 2:
-                            return Convert.ToUInt32(EnumBrightnessValueBM350.Level2);
+                            return (uint)EnumBrightnessValueBM350.Level2;
                         default:
-                            return Convert.ToUInt32(EnumBrightnessValueDefault.Level2);
+                            return (uint)EnumBrightnessValueDefault.Level2;
                     }
                 case enumBrightness.Level3:
                     switch (m_nCameraModuleType)
                     {
                         case 1:
-                            return Convert.ToUInt32(EnumBrightnessValueBM500.Level3);
+                            return (uint)EnumBrightnessValueBM500.Level3;
                         case 2:
-                            return Convert.ToUInt32(EnumBrightnessValueBM350.Level3);
+                            return (uint)EnumBrightnessValueBM350.Level3;
                         default:
-                            return Convert.ToUInt32(EnumBrightnessValueDefault.Level3);
+                            return (uint)EnumBrightnessValueDefault.Level3;
                     }
                 case enumBrightness.Level4:
                     switch (m_nCameraModuleType)
                     {
                         case 1:
-                            return Convert.ToUInt32(EnumBrightnessValueBM500.Level4);
+                            return (uint)EnumBrightnessValueBM500.Level4;
                         case 2:
-                            return Convert.ToUInt32(EnumBrightnessValueBM350.Level4);
+                            return (uint)EnumBrightnessValueBM350.Level4;
                         default:
-                            return Convert.ToUInt32(EnumBrightnessValueDefault.Level4);
+                            return (uint)EnumBrightnessValueDefault.Level4;
                     }
                 case enumBrightness.Level5:
                     switch (m_nCameraModuleType)
                     {
                         case 1:
-                            return Convert.ToUInt32(EnumBrightnessValueBM500.Level5);
+                            return (uint)EnumBrightnessValueBM500.Level5;
                         case 2:
-                            return Convert.ToUInt32(EnumBrightnessValueBM350.Level5);
+                            return (uint)EnumBrightnessValueBM350.Level5;
                         default:
-                            return Convert.ToUInt32(EnumBrightnessValueDefault.Level5);
+                            return (uint)EnumBrightnessValueDefault.Level5;
                     }
                 default:
-                    return Convert.ToUInt32(false);
+                    return 0;
             }
         }
 
@@ -345,14 +344,14 @@ namespace Pelbevik.TELVINIA.v35
             m_nCameraModuleType = CheckCameraModule();
 
             if (m_nCameraModuleType == CAMERA_MODULE_DEFAULT)
-                m_nLastResolution = Convert.ToUInt32(enumResolution.R_1600);
+                m_nLastResolution = (uint)enumResolution.R_1600;
             else
-                m_nLastResolution = Convert.ToUInt32(enumResolution.R_1280);
+                m_nLastResolution = (uint)enumResolution.R_1280;
 
             if (m_nCameraModuleType == CAMERA_MODULE_BM500)
-                m_nLastEffect = Convert.ToUInt32(enumEffect.Negative);
+                m_nLastEffect = (uint)enumEffect.Negative;
             else
-                m_nLastEffect = Convert.ToUInt32(enumEffect.Solarization);
+                m_nLastEffect = (uint)enumEffect.Solarization;
         }
 
         /// <summary>
@@ -364,7 +363,7 @@ namespace Pelbevik.TELVINIA.v35
         /// </summary>
         private void InitDefaultSetting()
         {
-            if ((object)m_CameraParam != null)
+            if (m_CameraParam != null)
             {
                 if (this.FindForm().FormBorderStyle != FormBorderStyle.None)
                 {
@@ -560,15 +559,15 @@ namespace Pelbevik.TELVINIA.v35
             {
                 try
                 {
-                    _capturestrobeon = Convert.ToBoolean(value);
-                    if (m_nCameraModuleType != Convert.ToUInt32(1))
+                    _capturestrobeon = value;
+                    if (m_nCameraModuleType != CAMERA_MODULE_BM500)
                     {
                         m_CameraParam.capture_strobe_on = Convert.ToUInt32(_capturestrobeon);
                         m_Camera.SetStrobe(_capturestrobeon);
                     }
                     else
                     {
-                        m_CameraParam.capture_strobe_on = Convert.ToUInt32(0);
+                        m_CameraParam.capture_strobe_on = 0;
                     }
                 }
                 catch (Exception)
@@ -787,7 +786,7 @@ namespace Pelbevik.TELVINIA.v35
             {
                 try
                 {
-                    _soundfilepath = Convert.ToString(value);
+                    _soundfilepath = value;
                 }
                 catch (Exception)
                 { }
@@ -1220,8 +1219,8 @@ namespace Pelbevik.TELVINIA.v35
             // when the camera is not open.
             if (SoundPlayUse == true)
             {
-                Sound shudder = new Sound(SoundFilePath);
-                shudder.Play();
+                Sound shutter = new Sound(SoundFilePath);
+                shutter.Play();
             }
 
             // Capture size follows the current module resolution. For example, index 1 captures at
@@ -1237,7 +1236,7 @@ namespace Pelbevik.TELVINIA.v35
 
                     // The target directory is created on demand. The path is then given a trailing
                     // backslash, and the CaptureFilePath property keeps that change.
-                    if (!dinfo.Exists) dinfo.Create(); ;
+                    if (!dinfo.Exists) dinfo.Create();
                     string strNewName = CaptureFileName;
 
                     if (!CaptureFilePath.EndsWith(@"\"))

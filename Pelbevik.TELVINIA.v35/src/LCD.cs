@@ -187,7 +187,7 @@ namespace Pelbevik.TELVINIA.v35
                 battbrightness = value;
                 try
                 {
-                    SetBrightness(Convert.ToInt16(battbrightness));
+                    SetBrightness((int)battbrightness);
                 }
                 catch
                 {
@@ -208,7 +208,7 @@ namespace Pelbevik.TELVINIA.v35
                 acbrightness = value;
                 try
                 {
-                    SetACBrightness(Convert.ToInt16(acbrightness));
+                    SetACBrightness((int)acbrightness);
                 }
                 catch
                 {
@@ -222,7 +222,6 @@ namespace Pelbevik.TELVINIA.v35
         public void PowerOff()
         {
             IntPtr hdc = GetDC(IntPtr.Zero);
-            int i;
             byte[] bInBuffer = new byte[13] 
 				{ 
 					0x0C,0x00,0x00,0x00,
@@ -230,7 +229,7 @@ namespace Pelbevik.TELVINIA.v35
 					0x04,0x00,0x00,0x00,
 					0x00
 				};
-            i = ExtEscape(hdc, SETPOWERMANAGEMENT, 12, bInBuffer, 0, IntPtr.Zero);
+            ExtEscape(hdc, SETPOWERMANAGEMENT, 12, bInBuffer, 0, IntPtr.Zero);
             ReleaseDC(IntPtr.Zero, hdc);
         }
 
@@ -240,7 +239,6 @@ namespace Pelbevik.TELVINIA.v35
         public void PowerOn()
         {
             IntPtr hdc = GetDC(IntPtr.Zero);
-            int i;
             byte[] bInBuffer = new byte[13] 
 				{ 
 					0x0C,0x00,0x00,0x00,
@@ -248,7 +246,7 @@ namespace Pelbevik.TELVINIA.v35
 					0x01,0x00,0x00,0x00,
 					0x00
 				};
-            i = ExtEscape(hdc, SETPOWERMANAGEMENT, 12, bInBuffer, 0, IntPtr.Zero);
+            ExtEscape(hdc, SETPOWERMANAGEMENT, 12, bInBuffer, 0, IntPtr.Zero);
             ReleaseDC(IntPtr.Zero, hdc);
         }
 

@@ -209,8 +209,8 @@ namespace Pelbevik.TELVINIA.v35
             get { return (Printer.Densities)density; }
             set
             {
-                printer.SetDensity(Convert.ToUInt32(value));
-                density = Convert.ToUInt32(value);
+                printer.SetDensity((uint)value);
+                density = (uint)value;
             }
         }
 
@@ -233,8 +233,8 @@ namespace Pelbevik.TELVINIA.v35
             get { return (Printer.CharSet)charset; }
             set
             {
-                charset = Convert.ToUInt32(value);
-                printer.RegisterFontFromSet(Convert.ToUInt32(value), Convert.ToUInt32(fonttype));
+                charset = (uint)value;
+                printer.RegisterFontFromSet((uint)value, fonttype);
             }
         }
 
@@ -245,8 +245,8 @@ namespace Pelbevik.TELVINIA.v35
             get { return (Printer.FontTypes)fonttype; }
             set
             {
-                fonttype = Convert.ToUInt32(value);
-                printer.RegisterFontType(Convert.ToUInt32(value));
+                fonttype = (uint)value;
+                printer.RegisterFontType((uint)value);
             }
         }
 
@@ -265,30 +265,30 @@ namespace Pelbevik.TELVINIA.v35
             bool result = printer.Open(reserved);
             if (result)
             {
-                printer.SetDensity(Convert.ToUInt32(this.density));
+                printer.SetDensity(this.density);
                 printer.SetLineSpacing(this.linespacing);
-                printer.RegisterFontFromSet(Convert.ToUInt32(this.charset), Convert.ToUInt32(this.fonttype));
+                printer.RegisterFontFromSet(this.charset, this.fonttype);
             }
             return result;
         }
 
         public bool PrintBarcode(string barcode, uint height, Printer.BarcodeWidth width, Printer.BarcodeType system, Printer.BarcodeAlign align)
         {
-            bool result = printer.PrintBarcode(barcode, height, Convert.ToUInt32(width), Convert.ToUInt32(system), Convert.ToUInt32(align));
+            bool result = printer.PrintBarcode(barcode, height, (uint)width, (uint)system, (uint)align);
             PrintNewLine();
             return result;
         }
 
         public bool PrintBitmapFile(string fileName, Printer.Options option)
         {
-            return printer.PrintBitmap(fileName, Convert.ToUInt32(option));
+            return printer.PrintBitmap(fileName, (uint)option);
         }
 
         public bool PrintBitmap(Bitmap bitmap, Printer.Options option)
         {
             if (SaveImageFile(bitmap))
             {
-                return printer.PrintBitmap(BitmapFile, Convert.ToUInt32(option));
+                return printer.PrintBitmap(BitmapFile, (uint)option);
             }
             return false;
         }
@@ -381,12 +381,12 @@ namespace Pelbevik.TELVINIA.v35
 
         public bool PrintText(string text, Printer.Options option)
         {
-            return printer.PrintText(text, Convert.ToUInt32(option));
+            return printer.PrintText(text, (uint)option);
         }
 
         public bool PrintTextLine(string Text, Printer.Options option)
         {
-            return printer.PrintText(Text + "\n", Convert.ToUInt32(option));
+            return printer.PrintText(Text + "\n", (uint)option);
         }
 
         public bool PrintNewLine()

@@ -274,27 +274,27 @@ namespace Pelbevik.TELVINIA.v35
                 StringBuilder strAPInfo = new StringBuilder(2048);
                 BBGetAvailableNetworksList2(strAPInfo);
                 // When the text ends with the ';' separator, dropping it keeps Split from
-                // producing an empty final record. That record would throw on tmp[1] and end
+                // producing an empty final record. That record would throw on fields[1] and end
                 // parsing.
                 string retStr = strAPInfo.ToString().Remove(strAPInfo.ToString().Length - 1, 1);
                 string[] APInfo = retStr.Split(';');
                 foreach (string item in APInfo)
                 {
-                    string[] tmp = item.Split('|');
+                    string[] fields = item.Split('|');
                     APINFO AP = new APINFO();
-                    AP.szSSID = tmp[0];
-                    AP.szMAC = tmp[1];
+                    AP.szSSID = fields[0];
+                    AP.szMAC = fields[1];
 
                     // RSSI and channel each have their own try block. One unreadable number then
                     // leaves only that field at its default, and the record is still added.
-                    try { AP.lRSSI = int.Parse(tmp[2]); }
+                    try { AP.lRSSI = int.Parse(fields[2]); }
                     catch { }
 
-                    try { AP.nChannel = uint.Parse(tmp[3]); }
+                    try { AP.nChannel = uint.Parse(fields[3]); }
                     catch { }
 
-                    AP.szAuth = tmp[4];
-                    AP.szEncrypt = tmp[5];
+                    AP.szAuth = fields[4];
+                    AP.szEncrypt = fields[5];
                     list.Add(AP);
                 }
             }
@@ -368,22 +368,22 @@ namespace Pelbevik.TELVINIA.v35
                 string[] APInfo = retStr.Split(';');
                 foreach (string item in APInfo)
                 {
-                    string[] tmp = item.Split('|');
+                    string[] fields = item.Split('|');
                     APINFOEX AP = new APINFOEX();                    
 
-                    AP.szSSID = tmp[0];
-                    AP.szMAC = tmp[1];
+                    AP.szSSID = fields[0];
+                    AP.szMAC = fields[1];
 
-                    try { AP.lRSSI = int.Parse(tmp[2]); }
+                    try { AP.lRSSI = int.Parse(fields[2]); }
                     catch { }
 
-                    try { AP.nChannel = uint.Parse(tmp[3]); }
+                    try { AP.nChannel = uint.Parse(fields[3]); }
                     catch { }
 
-                    AP.szAuth = tmp[4];
-                    AP.szEncrypt = tmp[5];
+                    AP.szAuth = fields[4];
+                    AP.szEncrypt = fields[5];
 
-                    try { AP.bAdhoc = (tmp[6].Equals("0") ? false : true); }
+                    try { AP.bAdhoc = !fields[6].Equals("0"); }
                     catch { }
 
                     list.Add(AP);
