@@ -7,7 +7,7 @@ namespace Pelbevik.TELVINIA.v35 {
     [DescriptionAttribute("Represents controls in the barcode device.")]
     [DesktopCompatibleAttribute(true)]
     public class Barcode : Component {
-        public delegate void SetTextCallback(string val1, string val2);
+        public delegate void SetTextCallback(string strData, string strType);
 
         /// <summary>
         ///      Gets a value indicating the open or closed status of the Bacode Device.

@@ -5,7 +5,7 @@ namespace Pelbevik.TELVINIA.v35 {
     
     public class BarcodeCamera : UserControl {
 
-        public delegate void SetTextCallback(string val1, string val2);
+        public delegate void SetTextCallback(string strData, string strType);
 
         /// <summary>
         ///      Gets a value indicating the open or closed status of the Bacode Device.

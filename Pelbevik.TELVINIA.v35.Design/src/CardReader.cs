@@ -47,7 +47,7 @@ namespace Pelbevik.TELVINIA.v35
     [DesktopCompatible(true)]
     public class CardReader : Component
     {
-        public delegate void SetTextCallback(string val);
+        public delegate void SetTextCallback(string text);
 
 
         /// <summary>
