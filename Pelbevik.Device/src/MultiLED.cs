@@ -161,7 +161,7 @@ namespace Pelbevik.Device
                 // ON LED
                 cRes = _BBPED_LedOn(lednum);
 
-                bResult = (cRes == 0) ? false : true;
+                bResult = cRes != 0;
             }
             catch
             {
@@ -191,7 +191,7 @@ namespace Pelbevik.Device
                 // OFF LED
                 cRes = _BBPED_LedOff(lednum);
 
-                bResult = (cRes == 0) ? false : true;
+                bResult = cRes != 0;
             }
             catch
             {
