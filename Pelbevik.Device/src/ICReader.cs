@@ -184,30 +184,30 @@ namespace Pelbevik.Device {
         /// </summary>
         /// <returns></returns>
         public bool Open() {
-            bool b = false;
+            bool result = false;
             if(this.IsOpened == true) {
                 return false;
             }
             try {
                 if(BBRFReader_OpenICComm() == TRUE) {
                     this.isOpened = true;
-                    b = true;
+                    result = true;
                 }
                 else {
-                    b = false;
+                    result = false;
                 }
             }
             catch {
-                b = false;
+                result = false;
             }
-            return b;
+            return result;
         }
 
         /// <summary>
         /// IC communication port를 클로즈한다.
         /// </summary>
         public bool Close() {
-            bool b = false;
+            bool result = false;
             if(this.IsOpened == false) {
                 return false;
             }
@@ -215,16 +215,16 @@ namespace Pelbevik.Device {
             try {
                 if(BBRFReader_CloseICComm() == TRUE) {
                     this.isOpened = false;
-                    b = true;
+                    result = true;
                 }
                 else {
-                    b = false;
+                    result = false;
                 }
             }
             catch {
-                b = false;
+                result = false;
             }
-            return b;
+            return result;
         }
 
         /// <summary>
@@ -240,11 +240,11 @@ namespace Pelbevik.Device {
             byte[] arrResult = new byte[BUFFER_SIZE];
 
             try {
-                int temp = 0;
+                int copyLength = 0;
                 byte byTranslatedSlot = 0;
 
-                temp = (arrParam.Length < MAX_BUFFER_LENGTH) ? arrParam.Length : MAX_BUFFER_LENGTH;
-                for(int i = 0; i < temp; i++) {
+                copyLength = (arrParam.Length < MAX_BUFFER_LENGTH) ? arrParam.Length : MAX_BUFFER_LENGTH;
+                for(int i = 0; i < copyLength; i++) {
                     buff[i] = arrParam[i];
                 }
 
@@ -336,11 +336,11 @@ namespace Pelbevik.Device {
             byte[] buff = new byte[MAX_BUFFER_LENGTH];
             byte[] arrResult = new byte[BUFFER_SIZE];
             try {
-                int temp = 0;
+                int copyLength = 0;
                 byte byTranslatedSlot = 0;
 
-                temp = (arrParam.Length < MAX_BUFFER_LENGTH) ? arrParam.Length : MAX_BUFFER_LENGTH;
-                for(int i = 0; i < temp; i++) {
+                copyLength = (arrParam.Length < MAX_BUFFER_LENGTH) ? arrParam.Length : MAX_BUFFER_LENGTH;
+                for(int i = 0; i < copyLength; i++) {
                     buff[i] = arrParam[i];
                 }
 
@@ -495,10 +495,10 @@ namespace Pelbevik.Device {
             byte[] arrSendBuff = new byte[MAX_BUFFER_LENGTH];
             bool bRetVal = false;
             try {
-                int temp = 0;
+                int copyLength = 0;
                 byte byTranslatedSlot = 0;
-                temp = (arrSend.Length < MAX_BUFFER_LENGTH) ? arrSend.Length : MAX_BUFFER_LENGTH;
-                for(int i = 0; i < temp; i++) {
+                copyLength = (arrSend.Length < MAX_BUFFER_LENGTH) ? arrSend.Length : MAX_BUFFER_LENGTH;
+                for(int i = 0; i < copyLength; i++) {
                     arrSendBuff[i] = arrSend[i];
                 }
 
@@ -569,14 +569,12 @@ namespace Pelbevik.Device {
         }
 
         public APDU_RESP ReceiveResponse() {
-            byte[] raw = new byte[MAX_BUFFER_LENGTH];
-            raw = ReceiveRawResponse(INFINITY);
+            byte[] raw = ReceiveRawResponse(INFINITY);
 
             return RawToAPDU(raw);
         }
         public APDU_RESP ReceiveResponse(UInt32 nTimeout) {
-            byte[] raw = new byte[MAX_BUFFER_LENGTH];
-            raw = ReceiveRawResponse(nTimeout);
+            byte[] raw = ReceiveRawResponse(nTimeout);
 
             return RawToAPDU(raw);
         }
@@ -680,10 +678,10 @@ namespace Pelbevik.Device {
             byte[] buff = new byte[MAX_BUFFER_LENGTH];
             byte[] arrResult = new byte[BUFFER_SIZE];
             try {
-                int temp = 0;
+                int copyLength = 0;
                 byte byTranslatedSlot = 0;
-                temp = (arrParam.Length < MAX_BUFFER_LENGTH) ? arrParam.Length : MAX_BUFFER_LENGTH;
-                for(int i = 0; i < temp; i++) {
+                copyLength = (arrParam.Length < MAX_BUFFER_LENGTH) ? arrParam.Length : MAX_BUFFER_LENGTH;
+                for(int i = 0; i < copyLength; i++) {
                     buff[i] = arrParam[i] ;
                 }
 
@@ -725,7 +723,7 @@ namespace Pelbevik.Device {
                 arrRetVal[iterator++] = (byte)((dataLen & 0xff00) >> 8);
             }
             {
-                for(int i = 0; i < 4; i++) {
+                for(int i = 0; i < COMMAND_LEN; i++) {
                     arrRetVal[iterator++] = send.Command[i];
                 }
             }
