@@ -126,10 +126,10 @@ namespace Pelbevik.Network.Modem
 		{
 			private ConnMgr m_parent;
 
-			public MsgHandler(ConnMgr form)
+			public MsgHandler(ConnMgr parent)
 				: base()
 			{
-				m_parent = form;
+				m_parent = parent;
 			}
 
 			protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
@@ -431,7 +431,7 @@ namespace Pelbevik.Network.Modem
 			}
 			get
 			{
-				return (tConnInfo.bExclusive == 1 ? true : false);
+				return tConnInfo.bExclusive == 1;
 			}
 		}
 		
@@ -446,7 +446,7 @@ namespace Pelbevik.Network.Modem
 			}
 			get
 			{
-				return (tConnInfo.bDisabled == 1 ? true : false);
+				return tConnInfo.bDisabled == 1;
 			}
 		}
 

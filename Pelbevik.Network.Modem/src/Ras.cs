@@ -105,10 +105,10 @@ namespace Pelbevik.Network.Modem
 		{
 			private Ras m_parent;
 
-			public MsgHandler(Ras form)
+			public MsgHandler(Ras parent)
 				: base()
 			{
-				m_parent = form;
+				m_parent = parent;
 			}
 
 			protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
